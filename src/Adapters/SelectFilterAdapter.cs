@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Graphics;
+using AndroidX.RecyclerView.Widget;
+using Android.Views;
+using TelveZa.Models;
+using TelveZa.ViewHolders;
+using EventArgs = System.EventArgs;
+
+namespace TelveZa.Adapters
+{
+    internal class SelectFilterAdapter : RecyclerView.Adapter
+    {
+        //FIELD
+        public List<SelectFilterModel> ItemOptionList = new List<SelectFilterModel>();
+
+        //CONSTRUCTOR
+        public SelectFilterAdapter(List<SelectFilterModel> items)
+        {
+            ItemOptionList = new List<SelectFilterModel>(items);
+        }
+
+        //OVERRIDE METHODS
+        public override int ItemCount => ItemOptionList?.Count ?? 0;
+
+        public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
+        {
+            View view = LayoutInflater.From(parent.Context)?.Inflate(2131558556, parent, false);
+            SelectFilterAdapterViewHolder selectFilterAdapterViewHolder = new SelectFilterAdapterViewHolder(view, Click);
+            return selectFilterAdapterViewHolder;
+        }
+
+        public override void OnBindViewHolder(RecyclerView.ViewHolder viewHolder, int position)
+        {
+            if (viewHolder is SelectFilterAdapterViewHolder holder)
+            {
+                var item = ItemOptionList[position];
+                if (item == null)
+                    return;
+                holder.ContentText.Text = item.Title;
+                holder.ContentText.SetTextColor(item.IsSelected ? Color.White : Color.Black);
+                holder.ContentLayout.SetBackgroundResource(item.IsSelected ? 2131231240 : 2131231239);
+            }
+        }
+
+        //EVENTS
+        private void Click(SelectFilterAdapterClickEventArgs args)
+        {
+            ItemOptionList.ForEach(i => i.IsSelected = false);
+            var vh = ItemOptionList[args.Position];
+            vh.IsSelected = !vh.IsSelected;
+            NotifyDataSetChanged();
+        }
+
+        //METHODS
+        public SelectFilterModel GetSelectedItem()
+        {
+            return ItemOptionList.FirstOrDefault(x => x.IsSelected);
+        }
+    }
+
+    public class SelectFilterAdapterClickEventArgs : EventArgs
+    {
+        public View View { get; set; }
+        public int Position { get; set; }
+    }
+}

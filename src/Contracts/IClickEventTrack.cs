@@ -1,0 +1,7 @@
+namespace TelveZa.Contracts
+{
+    internal interface IClickEventTrack
+    {
+        void SubmitEvent(string? content = null);
+    }
+}

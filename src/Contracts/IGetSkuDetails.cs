@@ -1,0 +1,9 @@
+using Android.BillingClient.Api;
+
+namespace TelveZa.Contracts
+{
+    internal interface IGetSkuDetails
+    {
+        string GetSkuPriceFormatted(SkuDetails skuDetails);
+    }
+}

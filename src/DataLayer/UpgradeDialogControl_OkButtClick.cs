@@ -1,0 +1,4 @@
+namespace TelveZa.DataLayer
+{
+    internal delegate void UpgradeDialogControl_OkButtClick();
+}
