@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using Android.App;
 using Android.Content;
-using Android.Icu.Util;
-using Android.Locations;
 using Android.OS;
-using Android.Text;
 using Plugin.Settings.Abstractions;
 using Xamarin.Essentials;
 
@@ -18,13 +15,19 @@ namespace TelveZa.DataLayer
         public enum DuplicatesAutoSelection
         {
             Enabled,
-            Disabled
+            Disabled,
+            Default = Enabled,
+            Selected = Enabled,
+            NotSelected = Disabled
         }
 
         public enum FilesDeletionPrompt
         {
             Enabled,
-            Disabled
+            Disabled,
+            Default = Enabled,
+            Prompt = Enabled,
+            NoPrompt = Disabled
         }
 
         public enum ScanType
@@ -42,7 +45,8 @@ namespace TelveZa.DataLayer
             SameContentAlgo,
             SameNameAlgo,
             SameNameAndSizeAlgo,
-            SameSizeAlgo
+            SameSizeAlgo,
+            Default = SameContentAlgo
         }
 
         public enum FileSizeExclusionType
@@ -61,7 +65,10 @@ namespace TelveZa.DataLayer
             CustomFolder,
             ParallelStorage,
             InternalPlusSDCard,
-            USB
+            USB,
+            Default = InternalStorage,
+            SDCard = ExternalSDCardStorage,
+            AllStorage = InternalPlusSDCard
         }
 
         public enum EventType
