@@ -279,7 +279,61 @@ namespace TelveZa
 			// aapt resource value: 0x7F0A0029
 			public const int totalsizelabel = 2131361833;
 
+			// aapt resource value: 0x7F0A0500
+			public const int selectFilterApplyButton = 2131363072;
+
+			// aapt resource value: 0x7F0A0501
+			public const int selectFilterRecyclerView = 2131363073;
+
+			// aapt resource value: 0x7F0A0502
+			public const int sortAscending = 2131363074;
+
+			// aapt resource value: 0x7F0A0503
+			public const int sortByDateCreated = 2131363075;
+
+			// aapt resource value: 0x7F0A0504
+			public const int sortByName = 2131363076;
+
+			// aapt resource value: 0x7F0A0505
+			public const int sortByNameLength = 2131363077;
+
+			// aapt resource value: 0x7F0A0506
+			public const int sortByPath = 2131363078;
+
+			// aapt resource value: 0x7F0A0507
+			public const int sortBySize = 2131363079;
+
+			// aapt resource value: 0x7F0A0508
+			public const int sortDescending = 2131363080;
+
+			// aapt resource value: 0x7F0A0509
+			public const int sortFilterApplyButton = 2131363081;
+
 			// helper-scanner
+
+			// aapt resource value: 0x7F0A0600
+			public const int aboutOptionsRecyclerView = 2131363328;
+
+			// aapt resource value: 0x7F0A0601
+			public const int addExtensionButton = 2131363329;
+
+			// aapt resource value: 0x7F0A0602
+			public const int customExtensionInput = 2131363330;
+
+			// aapt resource value: 0x7F0A0603
+			public const int extensionsRecyclerView = 2131363331;
+
+			// aapt resource value: 0x7F0A0604
+			public const int selectOptionsRecyclerView = 2131363332;
+
+			// aapt resource value: 0x7F0A0605
+			public const int upgradeBenefitsRecyclerView = 2131363333;
+
+			// aapt resource value: 0x7F0A0606
+			public const int upgradeButton = 2131363334;
+
+			// aapt resource value: 0x7F0A0607
+			public const int upgradePriceText = 2131363335;
 
 			// helper-screens
 
@@ -337,7 +391,25 @@ namespace TelveZa
 			// aapt resource value: 0x7F0D009A
 			public const int settings_option_row = 2131558554;
 
+			// aapt resource value: 0x7F0D0500
+			public const int select_filter_dialog = 2131559680;
+
+			// aapt resource value: 0x7F0D0501
+			public const int sort_filter_dialog = 2131559681;
+
 			// helper-scanner
+
+			// aapt resource value: 0x7F0D0600
+			public const int about_screen_layout = 2131559936;
+
+			// aapt resource value: 0x7F0D0601
+			public const int custom_extension_dialog_layout = 2131559937;
+
+			// aapt resource value: 0x7F0D0602
+			public const int select_dialog_layout = 2131559938;
+
+			// aapt resource value: 0x7F0D0603
+			public const int upgrade_dialog_layout = 2131559939;
 
 			// helper-screens
 
@@ -497,7 +569,106 @@ namespace TelveZa
 			// aapt resource value: 0x7F11002D
 			public const int warning = 2131820589;
 
+			// aapt resource value: 0x7F110500
+			public const int apply_filter = 2131821824;
+
+			// aapt resource value: 0x7F110501
+			public const int sort_ascending = 2131821825;
+
+			// aapt resource value: 0x7F110502
+			public const int sort_by_date_created = 2131821826;
+
+			// aapt resource value: 0x7F110503
+			public const int sort_by_name = 2131821827;
+
+			// aapt resource value: 0x7F110504
+			public const int sort_by_name_length = 2131821828;
+
+			// aapt resource value: 0x7F110505
+			public const int sort_by_path = 2131821829;
+
+			// aapt resource value: 0x7F110506
+			public const int sort_by_size = 2131821830;
+
+			// aapt resource value: 0x7F110507
+			public const int sort_descending = 2131821831;
+
 			// helper-scanner
+
+			// aapt resource value: 0x7F110600
+			public const int about_option_blog = 2131822080;
+
+			// aapt resource value: 0x7F110601
+			public const int about_option_desktop = 2131822081;
+
+			// aapt resource value: 0x7F110602
+			public const int about_option_help = 2131822082;
+
+			// aapt resource value: 0x7F110603
+			public const int about_option_other_app = 2131822083;
+
+			// aapt resource value: 0x7F110604
+			public const int about_option_support = 2131822084;
+
+			// aapt resource value: 0x7F110605
+			public const int about_option_update = 2131822085;
+
+			// aapt resource value: 0x7F110606
+			public const int app_up_to_date_msg = 2131822086;
+
+			// aapt resource value: 0x7F110607
+			public const int app_up_to_date_title = 2131822087;
+
+			// aapt resource value: 0x7F110608
+			public const int custom_extension_add = 2131822088;
+
+			// aapt resource value: 0x7F110609
+			public const int custom_extension_hint = 2131822089;
+
+			// aapt resource value: 0x7F11060A
+			public const int custom_extension_invalid = 2131822090;
+
+			// aapt resource value: 0x7F11060B
+			public const int custom_extension_title = 2131822091;
+
+			// aapt resource value: 0x7F11060C
+			public const int home_option_about = 2131822092;
+
+			// aapt resource value: 0x7F11060D
+			public const int home_option_apk = 2131822093;
+
+			// aapt resource value: 0x7F11060E
+			public const int home_option_audio = 2131822094;
+
+			// aapt resource value: 0x7F11060F
+			public const int home_option_custom = 2131822095;
+
+			// aapt resource value: 0x7F110610
+			public const int home_option_documents = 2131822096;
+
+			// aapt resource value: 0x7F110611
+			public const int home_option_images = 2131822097;
+
+			// aapt resource value: 0x7F110612
+			public const int home_option_settings = 2131822098;
+
+			// aapt resource value: 0x7F110613
+			public const int home_option_videos = 2131822099;
+
+			// aapt resource value: 0x7F110614
+			public const int update_available_msg = 2131822100;
+
+			// aapt resource value: 0x7F110615
+			public const int update_available_title = 2131822101;
+
+			// aapt resource value: 0x7F110616
+			public const int update_now = 2131822102;
+
+			// aapt resource value: 0x7F110617
+			public const int upgrade_dialog_price = 2131822103;
+
+			// aapt resource value: 0x7F110618
+			public const int upgrade_dialog_title = 2131822104;
 
 			// helper-screens
 

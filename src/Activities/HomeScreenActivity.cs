@@ -10,6 +10,7 @@ using AndroidX.AppCompat.App;
 using AndroidX.RecyclerView.Widget;
 using TelveZa.Adapters;
 using TelveZa.DataLayer;
+using TelveZa.Factory;
 using TelveZa.Fragments;
 using TelveZa.Models;
 using TelveZa.Utilities;
@@ -17,7 +18,7 @@ using Xamarin.Essentials;
 
 namespace TelveZa.Activities
 {
-    [Activity]
+    [Activity(MainLauncher = true)]
     public class HomeScreenActivity : AppCompatActivity
     {
         #region Control Variables
@@ -264,12 +265,14 @@ namespace TelveZa.Activities
 
         void SettingsButton_Click()
         {
+            DCAnalytics.SendClickEvent(CommonPageData.EventType.SettingsScanClicked);
             var intent = new Intent(this, typeof(SettingsActivity));
             StartActivity(intent);
         }
 
         void AboutButton_Click()
         {
+            DCAnalytics.SendClickEvent(CommonPageData.EventType.AboutScanClicked);
             var intent = new Intent(this, typeof(AboutActivity));
             StartActivity(intent);
         }
@@ -296,6 +299,8 @@ namespace TelveZa.Activities
 
         private void ShowPurchaseSuccessDialog()
         {
+            AppTitleTextView.Text = Constants.PRIMEVERSION;
+
             string okButtontitle = Resources.GetText(Resource.String.common_dlg_got_it_button);
 
             var dialog = new Android.App.AlertDialog.Builder(this).Create();

@@ -24,6 +24,7 @@ using TelveZa.Adapters;
 using TelveZa.Contracts;
 using TelveZa.CustomControls;
 using TelveZa.DataLayer;
+using TelveZa.Factory;
 using TelveZa.Fragments;
 using TelveZa.Models;
 using TelveZa.ScanUtilities;
@@ -63,6 +64,7 @@ namespace TelveZa.Activities
         const int MANAGE_ALL_FILES_PERMISSION_ID = 9;
         string SDCardIdentifier;
         const string SDCardVolume = "SD card";
+        CommonPageData.EventType? ScanEventType;
 
         // Progress Reporting
         IProgress<int> progressHandler;
@@ -79,6 +81,11 @@ namespace TelveZa.Activities
             TaskScheduler.UnobservedTaskException += TaskSchedulerOnUnobservedTaskException;
 
             RegisterControls();
+            if (Enum.TryParse(Intent.GetStringExtra("ScanType"), out CommonPageData.EventType scanEventType))
+            {
+                ScanEventType = scanEventType;
+                DCAnalytics.SendClickEvent(scanEventType);
+            }
             CheckStoragePermissions();
         }
 
@@ -588,7 +595,7 @@ namespace TelveZa.Activities
                     var GlobalStoragePermissionStatus = await CrossPermissions.Current.CheckPermissionStatusAsync<StoragePermission>();
                     if (GlobalStoragePermissionStatus == Plugin.Permissions.Abstractions.PermissionStatus.Denied)
                     {
-                        RequestPermissions(StaticDataStore.STORAGE_PERMISSIONS, STORAGE_PERMISSION_ID);
+                        RequestPermissions(DataStore.STORAGE_PERMISSIONS, STORAGE_PERMISSION_ID);
                         return;
                     }
                     else
@@ -965,7 +972,7 @@ namespace TelveZa.Activities
             var partSegment1 = "primary|parallel";
             var partSegment2 = lastPathSegment.Split(':').First();
 
-            return partSegment1.Contains(partSegment2) || StaticDataStore.CommonInternalFolders.Contains(partSegment2);
+            return partSegment1.Contains(partSegment2) || DataStore.CommonInternalFolders.Contains(partSegment2);
         }
 
         bool IsSDCardSelected(string lastPathSegment)
@@ -1090,7 +1097,7 @@ namespace TelveZa.Activities
                     rootInternalPath = ParallelStoragePath;
                     GetInternalStoragePath(uri, rootInternalPath);
                 }
-                else if (StaticDataStore.CommonInternalFolders.Contains(folderIdentifier))
+                else if (DataStore.CommonInternalFolders.Contains(folderIdentifier))
                 {
                     Java.IO.File targetDir = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads);
                     SelectedStoragePath = targetDir.AbsolutePath;
@@ -1327,6 +1334,7 @@ namespace TelveZa.Activities
                                 document.Delete();
                         }
                         RunOnUiThread(() => DupesAdapter.RemoveItem(item));
+                        ServicesContainer.FileStorageContextService.RemoveFileContents(item.Path);
                         MediaScannerConnection.ScanFile(this, new string[] { item.Path }, null, null);
                     }
                     catch (Exception e)
@@ -1406,11 +1414,13 @@ namespace TelveZa.Activities
             {
                 var currentTraits = new Dictionary<string, string>();
                 currentTraits.Add("Info", FileUtility.GetFileSizeInFormat(DupeFilesTotalSize) + " deleted successfully");
+                DCAnalytics.SendScanSummary(CommonPageData.EventType.DeleteClicked, currentTraits);
             }
             else
             {
                 var currentTraits = new Dictionary<string, string>();
                 currentTraits.Add("Info", FileUtility.GetFileSizeInFormat(DupeFilesTotalSize) + " deleted successfully");
+                DCAnalytics.SendScanSummary(CommonPageData.EventType.SDCardScanCompleted, currentTraits);
             }
         }
 
@@ -1563,6 +1573,13 @@ namespace TelveZa.Activities
                         await AggregateResultsUnChecked(possible_duplicates);
 
                 }
+            }
+
+            if (ScanEventType != null)
+            {
+                var scanSummary = new Dictionary<string, string>();
+                scanSummary.Add("FilesInfo", $"{totalFilePaths.Count} files scanned, {DupeFilesList.Count(x => x.IsGroupSeperatorItem)} duplicate sets found");
+                DCAnalytics.SendScanSummary(ScanEventType.Value, scanSummary);
             }
 
             await ShowFinalResults();

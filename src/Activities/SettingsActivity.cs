@@ -7,7 +7,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.App;
-using AndroidX.Core.Content;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using TelveZa.Adapters;
@@ -296,7 +295,7 @@ namespace TelveZa.Activities
         /// </summary>
         private void LoadScanAlgorithmPreference()
         {
-            int preference = (int)CommonPageData.ScanAlgorithmType.SameNameAlgo;
+            int preference = (int)CommonPageData.ScanAlgorithmType.SameContentAlgo;
             //if user has purchased license then only allow other selection
             if (IsAnyLicensePurchased)
                 preference = (int)DuplicateScanAlgorithmType;

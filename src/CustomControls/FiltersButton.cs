@@ -1,5 +1,4 @@
 using Android.Content;
-using Android.Text;
 using Android.Util;
 using Android.Widget;
 using Android.Views;

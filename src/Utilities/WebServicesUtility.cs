@@ -28,7 +28,7 @@ namespace TelveZa.Utilities
                     // using an RFC 1123 date. A 304 reply is not a success code and yields null.
                     client.DefaultRequestHeaders.Add("If-Modified-Since", DateTime.Now.AddDays(-1).ToUniversalTime().ToString("r"));
 
-                    HttpResponseMessage httpResponseMessage = await client.GetAsync(RequestUri);
+                    HttpResponseMessage httpResponseMessage = await client.GetAsync(Plugin.Settings.CrossSettings.Current.GetValueOrDefault("VersionInfoUri", RequestUri));
 
                     if (httpResponseMessage.IsSuccessStatusCode)
                     {
