@@ -13,6 +13,7 @@ using TelveZa.ScanUtilities;
 using TelveZa.Utilities;
 using Xunit;
 using static TelveZa.DataLayer.CommonPageData;
+using Algo = TelveZa.DataLayer.CommonPageData.ScanAlgorithmType;
 
 namespace TelveZa.Tests
 {
@@ -60,11 +61,10 @@ namespace TelveZa.Tests
         public async Task Xhash_MissingFileIsZero() =>
             Assert.Equal(0, await FileCheck.GetXhash(new Java.IO.File(Path.Combine(dir, "none.bin"))));
 
-        async Task<long> Xhash(string name, byte[] data)
+        Task<long> Xhash(string name, byte[] data)
         {
-            var path = Path.Combine(dir, name);
-            File.WriteAllBytes(path, data);
-            return await FileCheck.GetXhash(new Java.IO.File(path));
+            File.WriteAllBytes(Path.Combine(dir, name), data);
+            return FileCheck.GetXhash(new Java.IO.File(Path.Combine(dir, name)));
         }
 
         static DuplicateItemModel Item(string path, long size, long hash)
@@ -75,17 +75,17 @@ namespace TelveZa.Tests
 
         // The same path twice (Distinct), and groups that differ per algorithm; only sets of 2+ are listed.
         [Theory]
-        [InlineData(ScanAlgorithmType.SameContentAlgo, "/a/x.jpg,/b/y.jpg")]
-        [InlineData(ScanAlgorithmType.SameSizeAlgo, "/a/x.jpg,/b/x.jpg,/b/y.jpg")]
-        [InlineData(ScanAlgorithmType.SameNameAlgo, "/a/x.jpg,/b/x.jpg,/c/x.jpg")]
-        [InlineData(ScanAlgorithmType.SameNameAndSizeAlgo, "/a/x.jpg,/b/x.jpg")]
-        public void Grouping_FollowsTheAlgorithm(ScanAlgorithmType algorithm, string expected)
+        [InlineData(Algo.SameContentAlgo, "/a/x.jpg,/b/y.jpg")]
+        [InlineData(Algo.SameSizeAlgo, "/a/x.jpg,/b/x.jpg,/b/y.jpg")]
+        [InlineData(Algo.SameNameAlgo, "/a/x.jpg,/b/x.jpg,/c/x.jpg")]
+        [InlineData(Algo.SameNameAndSizeAlgo, "/a/x.jpg,/b/x.jpg")]
+        public void Grouping_FollowsTheAlgorithm(Algo algorithm, string expected)
         {
             var items = new[] { Item("/a/x.jpg", 10, 7), Item("/a/x.jpg", 10, 7), Item("/b/x.jpg", 10, 8), Item("/b/y.jpg", 10, 7), Item("/c/x.jpg", 20, 9) };
-            var groups = algorithm is ScanAlgorithmType.SameNameAlgo or ScanAlgorithmType.SameNameAndSizeAlgo
+            var groups = algorithm is Algo.SameNameAlgo or Algo.SameNameAndSizeAlgo
                 ? FileUtility.GetDuplicatesGroupingService<string>(algorithm).GetGroups(items).Select(g => g.ToList()).ToList()
                 : FileUtility.GetDuplicatesGroupingService<long>(algorithm).GetGroups(items).Select(g => g.ToList()).ToList();
-            if (algorithm == ScanAlgorithmType.SameContentAlgo)
+            if (algorithm == Algo.SameContentAlgo)
                 Assert.All(groups, g => Assert.True(g.Count > 1));
             Assert.Equal(expected, string.Join("|", groups.Where(g => g.Count > 1).Select(g => string.Join(",", g.Select(x => x.Path).OrderBy(p => p, StringComparer.Ordinal)))));
         }
@@ -95,8 +95,8 @@ namespace TelveZa.Tests
         [InlineData(false, "S1 /p0M- /p1- /p2- S2 /p4M- /p5-")]
         public async Task Results_SeparatorThenFiles_FirstKept(bool check, string expected)
         {
-            var items = Enumerable.Range(0, 6).Select(i => new DuplicateItemModel { ID = 9, Path = "/p" + i, IsMainFile = true, CheckedState = true }).ToList();
-            var groups = new[] { items.Take(3), items.Skip(3).Take(1), items.Skip(4) }.Select((g, k) => g.GroupBy(_ => (long)k).Single()).ToList();
+            var groups = Enumerable.Range(0, 6).Select(i => new DuplicateItemModel { ID = 9, Path = "/p" + i, Hash = "000122"[i], IsMainFile = true, CheckedState = true })
+                .GroupBy(x => x.Hash).ToList();
             var scanner = new FilesScanner();
             if (check) await scanner.AggregateResults(groups); else await scanner.AggregateResultsUnChecked(groups);
             Assert.Equal(expected, string.Join(" ", scanner.DupeFilesList.Select(r => r.IsGroupSeperatorItem
@@ -158,9 +158,7 @@ namespace TelveZa.Tests
         public async Task UpdateCheck_OnlyAHigherPublishedCodeMeansUpdate(string code, bool installed)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            probe.Start(); int port = ((IPEndPoint)probe.LocalEndpoint).Port; probe.Stop();
             using var server = new HttpListener();
             if (code != null)
             {
@@ -184,7 +182,7 @@ namespace TelveZa.Tests
         {
             Assert.Equal(DuplicatesAutoSelection.Enabled, DuplicatesAutoSelectionPreference);
             Assert.Equal(FilesDeletionPrompt.Enabled, FilesDeletionPromptPreference);
-            Assert.Equal(ScanAlgorithmType.SameContentAlgo, DuplicateScanAlgorithmType);
+            Assert.Equal(Algo.SameContentAlgo, DuplicateScanAlgorithmType);
             Assert.Equal(FileSizeExclusionType.None, ExcludedFileSizeType);
             Assert.Equal(StorageSelection.InternalStorage, StorageSelected);
             Assert.False(IsAnyLicensePurchased);
@@ -192,25 +190,14 @@ namespace TelveZa.Tests
 
         // Each value is its own branch of the setting's setter and getter; another value is set first.
         [Theory]
-        [InlineData(ScanAlgorithmType.SameContentAlgo)]
-        [InlineData(ScanAlgorithmType.SameNameAlgo)]
-        [InlineData(ScanAlgorithmType.SameNameAndSizeAlgo)]
-        [InlineData(ScanAlgorithmType.SameSizeAlgo)]
-        [InlineData(FileSizeExclusionType.None)]
-        [InlineData(FileSizeExclusionType.Tiny)]
-        [InlineData(FileSizeExclusionType.Small)]
-        [InlineData(FileSizeExclusionType.Medium)]
-        [InlineData(FileSizeExclusionType.Large)]
-        [InlineData(StorageSelection.InternalStorage)]
-        [InlineData(StorageSelection.ExternalSDCardStorage)]
-        [InlineData(StorageSelection.CustomFolder)]
-        [InlineData(StorageSelection.ParallelStorage)]
-        [InlineData(StorageSelection.InternalPlusSDCard)]
-        [InlineData(StorageSelection.USB)]
-        [InlineData(DuplicatesAutoSelection.Enabled)]
-        [InlineData(DuplicatesAutoSelection.Disabled)]
-        [InlineData(FilesDeletionPrompt.Enabled)]
-        [InlineData(FilesDeletionPrompt.Disabled)]
+        [InlineData(Algo.SameContentAlgo)] [InlineData(Algo.SameNameAlgo)]
+        [InlineData(Algo.SameNameAndSizeAlgo)] [InlineData(Algo.SameSizeAlgo)]
+        [InlineData(FileSizeExclusionType.None)] [InlineData(FileSizeExclusionType.Tiny)] [InlineData(FileSizeExclusionType.Small)]
+        [InlineData(FileSizeExclusionType.Medium)] [InlineData(FileSizeExclusionType.Large)]
+        [InlineData(StorageSelection.InternalStorage)] [InlineData(StorageSelection.ExternalSDCardStorage)] [InlineData(StorageSelection.CustomFolder)]
+        [InlineData(StorageSelection.ParallelStorage)] [InlineData(StorageSelection.InternalPlusSDCard)] [InlineData(StorageSelection.USB)]
+        [InlineData(DuplicatesAutoSelection.Enabled)] [InlineData(DuplicatesAutoSelection.Disabled)]
+        [InlineData(FilesDeletionPrompt.Enabled)] [InlineData(FilesDeletionPrompt.Disabled)]
         public void Setting_SurvivesRestart(object value)
         {
             var setting = typeof(CommonPageData).GetProperties().Single(p => p.PropertyType == value.GetType());
