@@ -25,6 +25,9 @@ const string Help = "commands: tap <id> [n] | press <button text> | type <id> <t
 try
 {
     Host.Launch(typeof(TelveZa.Resource).Assembly);
+    // The update check reads its version file from this machine, never from the published address.
+    if (Plugin.Settings.CrossSettings.Current.GetValueOrDefault("VersionInfoUri", (string)null) == null)
+        Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("VersionInfoUri", "http://127.0.0.1:8080/App_Versions_Info.json");
 }
 catch (Exception e)
 {

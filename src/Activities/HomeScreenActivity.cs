@@ -102,6 +102,8 @@ namespace TelveZa.Activities
             ServicesContainer.GoogleBillingService.SkuDetailsLoaded += GoogleBillingService_SkuDetailsLoaded;
             ServicesContainer.GoogleBillingService.TransactionCompleted += GoogleBillingService_TransactionCompleted;
             RegisterEvents();
+            // A licence bought on another screen shows when coming back.
+            AppTitleTextView.Text = CommonPageData.IsAnyLicensePurchased ? Constants.PRIMEVERSION : Constants.FREEVERSION;
         }
         protected override void OnStop()
         {
