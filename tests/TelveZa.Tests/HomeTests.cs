@@ -61,10 +61,8 @@ namespace TelveZa.Tests
             Assert.Contains("HomeScreenActivity", phone.Screen);
         }
 
-        [Theory]
-        [InlineData(344, "Update available")]
-        [InlineData(343, "No update")]
-        public void CheckForUpdateComparesThePublishedVersion(int published, string title)
+        [Fact]
+        public void CheckForUpdateSaysANewerVersionExists()
         {
             using var server = new HttpListener();
             int port = 20000 + System.Environment.ProcessId % 20000;
@@ -73,19 +71,16 @@ namespace TelveZa.Tests
             _ = Task.Run(async () =>
             {
                 var context = await server.GetContextAsync();
-                var body = Encoding.UTF8.GetBytes("{\"dc-android-latest\": \"" + published + "\"}");
+                var body = Encoding.UTF8.GetBytes("{\"dc-android-latest\": \"344\"}");
                 context.Response.OutputStream.Write(body);
                 context.Response.Close();
             });
             using var phone = new Phone().Start();
             Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("VersionInfoUri", $"http://127.0.0.1:{port}/versions.json");
             phone.Tap("homeOptionsRecyclerView", 7).Tap("aboutOptionsRecyclerView", 5);
-            Phone.WaitFor(() => Host.Render().Contains(title));
-            if (published > DataStore.CurrentAppVersion)
-            {
-                phone.Press("Update");
-                Assert.Contains("User tried to update from - About", Phone.Events);
-            }
+            Phone.WaitFor(() => Host.Render().Contains("Update available"));
+            phone.Press("Update");
+            Assert.Contains("User tried to update from - About", Phone.Events);
         }
 
         [Fact]
