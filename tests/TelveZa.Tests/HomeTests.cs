@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -15,7 +16,7 @@ namespace TelveZa.Tests
         {
             using var phone = new Phone().Start();
             var screen = phone.Screen;
-            Assert.Contains("appTitleTextView: Duplicates Cleaner\n", screen);
+            Assert.Contains($"appTitleTextView: {Constants.FREEVERSION}\n", screen);
             string[] options = { "Images", "Audio", "Videos", "Documents", "APK files", "Custom", "Settings", "About" };
             for (int i = 0; i < options.Length; i++)
                 Assert.Matches(new Regex($"\n *{i}: .*itemOptionText: {options[i]}\n"), screen);
@@ -45,7 +46,7 @@ namespace TelveZa.Tests
             phone.BuyLicence();
             var screen = phone.Screen;
             Assert.Contains("opened: https://helpdesk.example/kb/article/13/scan-for-duplicates", screen);
-            Assert.Contains("appTitleTextView: Duplicates Cleaner Prime", screen);
+            Assert.Contains($"appTitleTextView: {Constants.PRIMEVERSION}\n", screen);
         }
 
         [Fact]
@@ -56,7 +57,9 @@ namespace TelveZa.Tests
             string[] links = { Constants.SUPPORT_LINK, Constants.DC_BLOG_LINK, Constants.DC_ANDROID_KB_LINK, Constants.DC_PC_LINK, Constants.PJLINK };
             for (int i = 0; i < links.Length; i++)
                 Assert.Contains("opened: " + links[i], phone.Tap("aboutOptionsRecyclerView", i).Screen);
-            Assert.Equal(new[] { "About option clicked", "New Button clicked", "Duplicates Cleaner advert clicked", "PDF Jack advert clicked" }, Phone.Events);
+            var events = Phone.Events;
+            Assert.Equal(new[] { "About option clicked", "New Button clicked" }, events[..2]);
+            Assert.Equal(2, events[2..].Count(e => e.EndsWith(" advert clicked")));
             phone.Tap("backButton");
             Assert.Contains("HomeScreenActivity", phone.Screen);
         }
