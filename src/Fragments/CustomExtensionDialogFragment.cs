@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text.RegularExpressions;
 using Android.OS;
 using Android.Views;
@@ -28,8 +27,7 @@ namespace TelveZa.Fragments
             extensionInput = view.FindViewById<EditText>(Resource.Id.customExtensionInput);
             view.FindViewById<Button>(Resource.Id.addExtensionButton).Click += AddExtensionButton_Click;
 
-            // The stored data is the comma separated list the pattern describes.
-            extensionsList = (CommonPageData.CustomExtensionsData ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+            extensionsList = FileUtility.GetExtensions(CommonPageData.CustomExtensionsData) ?? new List<string>();
             extensionsAdapter = new ExtensionsAdapter(extensionsList);
             extensionsAdapter.ItemClick += ExtensionsAdapter_ItemClick;
 
@@ -70,9 +68,6 @@ namespace TelveZa.Fragments
 
         private void ExtensionsAdapter_ItemClick(object sender, ExtensionsAdapterClickEventArgs e)
         {
-            if (e.Position < 0 || e.Position >= extensionsList.Count)
-                return;
-
             extensionsList.RemoveAt(e.Position);
             StoreExtensions();
         }

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using Android.Content;
-using Android.Views;
 
 namespace AndroidX.AppCompat.App
 {
@@ -35,7 +34,6 @@ namespace AndroidX.AppCompat.App
             public Builder SetMessage(string message) { this.message = message; return this; }
             public Builder SetCancelable(bool cancelable) { this.cancelable = cancelable; return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { buttons[Positive] = (text, handler); return this; }
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { buttons[Negative] = (text, handler); return this; }
             public AlertDialog Create() => Build(new AlertDialog(context), title, message, cancelable, buttons);
             public AlertDialog Show() { var d = Create(); d.Show(); return d; }
         }

@@ -2,7 +2,6 @@
 // their activity through its fragment manager; a dialog fragment is attached while its dialog shows.
 using System;
 using Android.App;
-using Android.Content;
 using Android.OS;
 using Android.Views;
 
@@ -26,7 +25,6 @@ namespace AndroidX.Fragment.App
     public class Fragment : Java.Lang.Object
     {
         public FragmentActivity Activity { get; internal set; }
-        public Context Context => Activity;
         public Android.Content.Res.Resources Resources => (Activity ?? throw new InvalidOperationException($"Fragment {this} not attached to a context.")).Resources;
         public string Tag { get; internal set; }
         public bool IsAdded => Activity != null;

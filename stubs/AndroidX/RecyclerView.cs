@@ -16,11 +16,9 @@ namespace AndroidX.RecyclerView.Widget
         Adapter adapter;
         internal readonly List<ViewHolder> Rows = new();
 
-        public RecyclerView(Context context) : base(context) { }
         public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
-        LayoutManager layoutManager;
-        public void SetLayoutManager(LayoutManager layout) => layoutManager = layout;
+        public void SetLayoutManager(LayoutManager layout) { }
 
         public void SetAdapter(Adapter adapter)
         {

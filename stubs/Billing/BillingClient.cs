@@ -12,7 +12,6 @@ namespace Android.BillingClient.Api
 {
     public class BillingClient
     {
-        /// <summary>The price the store lists for every product it is asked about.</summary>
         internal const string ListedPrice = "$4.99";
 
         /// <summary>Test seam: the purchase the store hands over for a sku, or null when the person cancels (the default).</summary>

@@ -11,13 +11,11 @@ namespace Android.BillingClient.Api
 
     public class BillingResult
     {
-        internal BillingResult(BillingResponseCode responseCode, string debugMessage = "")
+        internal BillingResult(BillingResponseCode responseCode)
         {
             ResponseCode = responseCode;
-            DebugMessage = debugMessage;
         }
 
         public BillingResponseCode ResponseCode { get; }
-        public string DebugMessage { get; }
     }
 }

@@ -6,7 +6,6 @@ namespace Android.BillingClient.Api
     public interface IBillingClientStateListener
     {
         void OnBillingSetupFinished(BillingResult billingResult);
-        void OnBillingServiceDisconnected();
     }
 
     public interface ISkuDetailsResponseListener

@@ -6,9 +6,7 @@ namespace Android.BillingClient.Api
 {
     public enum PurchaseState
     {
-        UnspecifiedState = 0,
-        Purchased = 1,
-        Pending = 2
+        Purchased = 1
     }
 
     public class Purchase

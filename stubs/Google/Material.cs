@@ -7,7 +7,6 @@ namespace Google.Android.Material.ProgressIndicator
 {
     public class CircularProgressIndicator : View
     {
-        public CircularProgressIndicator(Context context) : base(context) { }
         public CircularProgressIndicator(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 }

@@ -121,7 +121,6 @@ namespace AndroidHost
                     System.IO.File.Create(real).Dispose();
                     data = new Intent().SetDataAndType(Documents.DocumentUri(Device.ToDocumentId(androidPath)), p.Intent.Type);
                 }
-                data.AddFlags(ActivityFlags.GrantReadUriPermission | ActivityFlags.GrantWriteUriPermission);
             }
             OpenPicker = null;
             if (p.Activity.IsDestroyed) return;

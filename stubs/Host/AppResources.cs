@@ -97,11 +97,9 @@ namespace AndroidHost
             return arrays.TryGetValue(name, out var a) ? a.Select(Reference).ToArray() : throw new NotFound($"Array resource '{name}' (#0x{id:x}) is not in Resources/values");
         }
 
-        // A value such as "@string/x" names another resource.
         internal static string Reference(string value) =>
             value != null && value.StartsWith("@string/") ? GetString(Id("String", value.Substring(8))) : value;
 
-        // "@drawable/x" or "@mipmap/x" to its id; the image needs its file.
         internal static int Image(string value)
         {
             var m = Regex.Match(value ?? "", @"^@(drawable|mipmap)/(\w+)$");

@@ -18,7 +18,6 @@ namespace AndroidHost
         internal const string Internal = "/storage/emulated/0", Parallel = "/storage/emulated/999";
         internal const string Card = "/storage/" + CardId, Usb = "/storage/" + UsbId, UsbMediaRw = "/mnt/media_rw/" + UsbId;
 
-        // Android path prefix, device subfolder, document id volume part.
         static readonly (string Prefix, string Sub, string DocVolume)[] Volumes =
         {
             (Internal, "internal", "primary"), (Parallel, "parallel", "parallel"),

@@ -72,7 +72,7 @@ namespace AndroidHost
         {
             if (TopDialog() is AlertDialog alert && alert.Buttons.FirstOrDefault(b => b.Value.Text == text) is var b && b.Value.Text != null)
             {
-                b.Value.Handler?.Invoke(alert, new Android.Content.DialogClickEventArgs(b.Key));
+                b.Value.Handler?.Invoke(alert, new Android.Content.DialogClickEventArgs());
                 alert.Dismiss();
                 return;
             }

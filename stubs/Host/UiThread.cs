@@ -50,15 +50,6 @@ namespace AndroidHost
             try { queue.Add((d, state)); } catch (InvalidOperationException) { Interlocked.Decrement(ref pending); }
         }
 
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (IsCurrent) { d(state); return; }
-            Invoke(() => d(state));
-        }
-
-        public override SynchronizationContext CreateCopy() => this;
-
-        // Runs the work on the main thread, waits for it and for the queue to go idle.
         internal T Invoke<T>(Func<T> work)
         {
             if (IsCurrent) throw new InvalidOperationException("Host calls are made from outside the app's main thread");

@@ -11,7 +11,6 @@ namespace Java.IO
     {
         public File(string path) { Path = Normalize(path); }
         public File(File parent, string child) : this(parent.Path + "/" + child) { }
-        public File(string parent, string child) : this(parent + "/" + child) { }
 
         static string Normalize(string p)
         {
@@ -22,8 +21,6 @@ namespace Java.IO
         public string Path { get; }
         public string AbsolutePath => Path;
         public string Name => Path.Substring(Path.LastIndexOf('/') + 1);
-        public string Parent { get { int i = Path.LastIndexOf('/'); return i < 0 ? null : i == 0 ? (Path.Length > 1 ? "/" : null) : Path.Substring(0, i); } }
-        public File ParentFile => Parent == null ? null : new File(Parent);
         string Real => Device.ToReal(Path);
         public string CanonicalPath => Real == null ? Path : System.IO.Path.GetFullPath(Real);
         public File CanonicalFile => new File(CanonicalPath);
@@ -58,9 +55,5 @@ namespace Java.IO
             Directory.CreateDirectory(Real);
             return true;
         }
-
-        public override string ToString() => Path;
-        public override bool Equals(object obj) => obj is File f && f.Path == Path;
-        public override int GetHashCode() => Path.GetHashCode();
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for the App Center service (Analytics and Crashes): each event is kept with its
-// properties, in the order tracked, and printed.
+// properties, in the order tracked, and printed; errors are printed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,11 +22,8 @@ namespace Microsoft.AppCenter.Crashes
 {
     public static class Crashes
     {
-        public static List<Exception> Errors { get; } = new();
-
         public static void TrackError(Exception exception, IDictionary<string, string> properties = null)
         {
-            lock (Errors) Errors.Add(exception);
             Console.WriteLine("crashes: " + exception.GetType().Name + ": " + exception.Message);
         }
     }

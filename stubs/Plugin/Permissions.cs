@@ -6,7 +6,7 @@ using AndroidHost;
 
 namespace Plugin.Permissions.Abstractions
 {
-    public enum PermissionStatus { Denied, Disabled, Granted, Restricted, Unknown }
+    public enum PermissionStatus { Denied, Granted }
 
     public interface IPermissions
     {

@@ -8,12 +8,8 @@ namespace Plugin.Settings.Abstractions
     {
         string GetValueOrDefault(string key, string defaultValue, string fileName = null);
         bool GetValueOrDefault(string key, bool defaultValue, string fileName = null);
-        int GetValueOrDefault(string key, int defaultValue, string fileName = null);
-        long GetValueOrDefault(string key, long defaultValue, string fileName = null);
         bool AddOrUpdateValue(string key, string value, string fileName = null);
         bool AddOrUpdateValue(string key, bool value, string fileName = null);
-        bool AddOrUpdateValue(string key, int value, string fileName = null);
-        bool AddOrUpdateValue(string key, long value, string fileName = null);
     }
 }
 
@@ -33,11 +29,7 @@ namespace Plugin.Settings
 
         public string GetValueOrDefault(string key, string defaultValue, string fileName = null) => Prefs(fileName).GetString(key, defaultValue);
         public bool GetValueOrDefault(string key, bool defaultValue, string fileName = null) => Prefs(fileName).GetBoolean(key, defaultValue);
-        public int GetValueOrDefault(string key, int defaultValue, string fileName = null) => Prefs(fileName).GetInt(key, defaultValue);
-        public long GetValueOrDefault(string key, long defaultValue, string fileName = null) => Prefs(fileName).GetLong(key, defaultValue);
         public bool AddOrUpdateValue(string key, string value, string fileName = null) => Prefs(fileName).Edit().PutString(key, value).Commit();
         public bool AddOrUpdateValue(string key, bool value, string fileName = null) => Prefs(fileName).Edit().PutBoolean(key, value).Commit();
-        public bool AddOrUpdateValue(string key, int value, string fileName = null) => Prefs(fileName).Edit().PutInt(key, value).Commit();
-        public bool AddOrUpdateValue(string key, long value, string fileName = null) => Prefs(fileName).Edit().PutLong(key, value).Commit();
     }
 }

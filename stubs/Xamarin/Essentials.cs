@@ -8,11 +8,10 @@ namespace Xamarin.Essentials
 {
     public static class Platform
     {
-        internal static Android.App.Activity CurrentActivity;
-        public static void Init(Android.App.Activity activity, Android.OS.Bundle bundle) => CurrentActivity = activity;
+        public static void Init(Android.App.Activity activity, Android.OS.Bundle bundle) { }
     }
 
-    public enum DeviceIdiom { Unknown, Phone }
+    public enum DeviceIdiom { Phone }
 
     public static class DeviceInfo
     {

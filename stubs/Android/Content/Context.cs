@@ -30,7 +30,6 @@ namespace Android.Content
 
         public Java.Lang.Object GetSystemService(string name) => name == StorageService ? new Android.OS.Storage.StorageManager() : null;
 
-        // The app's folder on each shared storage volume: internal storage, and the SD card when there is one.
         public Java.IO.File[] GetExternalFilesDirs(string type)
         {
             var roots = new List<string> { Device.Internal };
@@ -49,11 +48,7 @@ namespace Android.Content
         public ActivityNotFoundException(string message) : base(message) { }
     }
 
-    public class DialogClickEventArgs : EventArgs
-    {
-        public DialogClickEventArgs(int which) { Which = which; }
-        public int Which { get; }
-    }
+    public class DialogClickEventArgs : EventArgs { }
 }
 
 namespace Android.Content.Res
@@ -72,7 +67,7 @@ namespace Android.Content.Res
 
 namespace Android.Content.PM
 {
-    public enum ScreenOrientation { Unspecified = -1, Portrait = 1 }
+    public enum ScreenOrientation { Portrait = 1 }
 
     [Flags]
     public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400 }
@@ -93,8 +88,7 @@ namespace Android.Content.PM
 
         public class PackageInfoFlags : Java.Lang.Object
         {
-            internal long Value;
-            public static PackageInfoFlags Of(long value) => new() { Value = value };
+            public static PackageInfoFlags Of(long value) => new();
         }
 
         public class NameNotFoundException : Exception

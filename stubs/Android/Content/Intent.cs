@@ -13,7 +13,6 @@ namespace Android.Content
         public const string ExtraTitle = "android.intent.extra.TITLE";
 
         readonly Dictionary<string, object> extras = new();
-        internal readonly List<string> Categories = new();
 
         public Intent() { }
         public Intent(string action) { Action = action; }
@@ -24,15 +23,14 @@ namespace Android.Content
         public string Action { get; set; }
         public Android.Net.Uri Data { get; set; }
         public string Type { get; set; }
-        public ActivityFlags Flags { get; set; }
 
         public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetData(Android.Net.Uri data) { Data = data; Type = null; return this; }
         public Intent SetType(string type) { Type = type; Data = null; return this; }
         public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
-        public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
-        public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
-        public Intent AddCategory(string category) { Categories.Add(category); return this; }
+        public Intent AddFlags(ActivityFlags flags) => this;
+        public Intent SetFlags(ActivityFlags flags) => this;
+        public Intent AddCategory(string category) => this;
         public Intent PutExtra(string name, string value) { extras[name] = value; return this; }
         public string GetStringExtra(string name) => extras.TryGetValue(name, out var v) ? v as string : null;
     }

@@ -12,8 +12,6 @@ namespace Android.Content
     {
         string GetString(string key, string defValue);
         bool GetBoolean(string key, bool defValue);
-        int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
         ISharedPreferencesEditor Edit();
     }
 
@@ -21,8 +19,6 @@ namespace Android.Content
     {
         ISharedPreferencesEditor PutString(string key, string value);
         ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
         void Apply();
         bool Commit();
     }
@@ -74,8 +70,6 @@ namespace Android.Content
         T Get<T>(string key, T defValue) { lock (values) return Values.TryGetValue(key, out var v) && v is T t ? t : defValue; }
         public string GetString(string key, string defValue) => Get(key, defValue);
         public bool GetBoolean(string key, bool defValue) => Get(key, defValue);
-        public int GetInt(string key, int defValue) => Get(key, defValue);
-        public long GetLong(string key, long defValue) => Get(key, defValue);
         public ISharedPreferencesEditor Edit() => new Editor(this);
 
         void Save(Dictionary<string, object> changes, HashSet<string> removed)
@@ -109,8 +103,6 @@ namespace Android.Content
             }
             public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
             public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
-            public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
-            public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
             public void Apply() => prefs.Save(changes, removed);
             public bool Commit() { prefs.Save(changes, removed); return true; }
         }

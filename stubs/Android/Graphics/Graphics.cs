@@ -1,14 +1,12 @@
-// Stands in for the Android host (Android.Graphics): paints, canvases and bitmaps keep their values;
-// drawing does nothing, as the renderer is not rebuilt.
+// Stands in for the Android host (Android.Graphics): colors, paints, canvases and bitmaps; drawing
+// does nothing, as the renderer is not rebuilt.
 using System;
 
 namespace Android.Graphics
 {
     public readonly struct Color
     {
-        readonly int argb;
-        Color(int argb) { this.argb = argb; }
-        public static Color Argb(int alpha, int red, int green, int blue) => new((alpha << 24) | (red << 16) | (green << 8) | blue);
+        public static Color Argb(int alpha, int red, int green, int blue) => new();
         public static Color White => Argb(255, 255, 255, 255);
         public static Color Black => Argb(255, 0, 0, 0);
     }
@@ -25,17 +23,14 @@ namespace Android.Graphics
 
     public class PorterDuffXfermode : Xfermode
     {
-        public PorterDuffXfermode(PorterDuff.Mode mode) { Mode = mode; }
-        public PorterDuff.Mode Mode { get; }
+        public PorterDuffXfermode(PorterDuff.Mode mode) { }
     }
 
     public class Paint : Java.Lang.Object
     {
-        public enum Cap { Butt, Round }
-        public enum Style { Fill, Stroke }
+        public enum Cap { Round }
+        public enum Style { Stroke }
 
-        Style style;
-        Xfermode xfermode;
         public Paint() { }
         public Paint(PaintFlags flags) { AntiAlias = flags.HasFlag(PaintFlags.AntiAlias); }
 
@@ -43,22 +38,20 @@ namespace Android.Graphics
         public Color Color { get; set; }
         public float StrokeWidth { get; set; }
         public Cap StrokeCap { get; set; }
-        public void SetStyle(Style style) => this.style = style;
-        public Xfermode SetXfermode(Xfermode xfermode) => this.xfermode = xfermode;
+        public void SetStyle(Style style) { }
+        public Xfermode SetXfermode(Xfermode xfermode) => xfermode;
     }
 
     public class Rect : Java.Lang.Object
     {
-        public Rect(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
-        public int Left, Top, Right, Bottom;
+        public Rect(int left, int top, int right, int bottom) { }
     }
 
     public class RectF : Java.Lang.Object
     {
         public RectF() { }
-        public RectF(Rect r) { Set(r.Left, r.Top, r.Right, r.Bottom); }
-        public float Left, Top, Right, Bottom;
-        public void Set(float left, float top, float right, float bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
+        public RectF(Rect r) { }
+        public void Set(float left, float top, float right, float bottom) { }
     }
 
     public class Bitmap : Java.Lang.Object

@@ -36,8 +36,6 @@ namespace Android.Net
         public string LastPathSegment => PathSegments.LastOrDefault();
 
         public override string ToString() => text;
-        public override bool Equals(object obj) => obj is Uri u && u.text == text;
-        public override int GetHashCode() => text.GetHashCode();
 
         // android.net.Uri.encode: letters, digits and _-!.~'()* stay, and the allowed characters.
         internal static string Encode(string s, string allow = "")

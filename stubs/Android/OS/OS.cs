@@ -18,8 +18,7 @@ namespace Android.OS
 
     public static class StrictMode
     {
-        internal static VmPolicy Policy;
-        public static void SetVmPolicy(VmPolicy policy) => Policy = policy;
+        public static void SetVmPolicy(VmPolicy policy) { }
 
         public sealed class VmPolicy : Java.Lang.Object
         {

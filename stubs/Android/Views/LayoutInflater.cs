@@ -20,8 +20,6 @@ namespace Android.Views
 
         public static LayoutInflater From(Context context) => new(context);
 
-        public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
-
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
             var xml = AppResources.Layout(resource);
@@ -82,7 +80,6 @@ namespace Android.Views
         }
     }
 
-    // The attributes of one layout element, read by the view constructors as on a device.
     internal sealed class LayoutAttributes : IAttributeSet
     {
         readonly XElement e;
@@ -96,7 +93,6 @@ namespace Android.Views
         internal bool Enabled => Get("enabled") != "false";
         internal string Text => AppResources.Reference(Get("text"));
         internal string Hint => AppResources.Reference(Get("hint"));
-        internal bool Checked => Get("checked") == "true";
         internal int Image => (Get("src") ?? Get("srcCompat")) is string s ? AppResources.Image(s) : 0;
         internal string Background => Get("background") is string b && (b.StartsWith("@drawable/") || b.StartsWith("@mipmap/")) ? AppResources.CheckImage(AppResources.Image(b)) : null;
     }

@@ -111,7 +111,6 @@ namespace Android.Views
     {
         internal readonly List<View> Children = new();
 
-        public ViewGroup(Context context) : base(context) { }
         public ViewGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public void AddView(View child)

@@ -11,7 +11,6 @@ namespace Android.Widget
     {
         string text = "";
 
-        public TextView(Context context) : base(context) { }
         public TextView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             if (attrs is LayoutAttributes a) { text = a.Text ?? ""; Hint = a.Hint; }
@@ -24,19 +23,16 @@ namespace Android.Widget
         }
 
         internal string Hint;
-        internal Android.Graphics.Color TextColor { get; private set; }
-        public void SetTextColor(Android.Graphics.Color color) { Changing(); TextColor = color; }
+        public void SetTextColor(Android.Graphics.Color color) => Changing();
     }
 
     public class Button : TextView
     {
-        public Button(Context context) : base(context) { Clickable = true; }
         public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
     }
 
     public class EditText : TextView
     {
-        public EditText(Context context) : base(context) { Clickable = true; }
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
     }
 
@@ -44,37 +40,31 @@ namespace Android.Widget
     {
         internal string ImageName;
 
-        public ImageView(Context context) : base(context) { }
         public ImageView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             if (attrs is LayoutAttributes a && a.Image != 0) ImageName = AppResources.NameOrNull(a.Image);
         }
 
         public void SetImageResource(int resId) { Changing(); ImageName = AppResources.CheckImage(resId); }
-        public void SetImageBitmap(Android.Graphics.Bitmap bm) { Changing(); ImageName = bm == null ? null : "bitmap"; }
     }
 
     public class ImageButton : ImageView
     {
-        public ImageButton(Context context) : base(context) { Clickable = true; }
         public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
     }
 
     public class LinearLayout : ViewGroup
     {
-        public LinearLayout(Context context) : base(context) { }
         public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class RelativeLayout : ViewGroup
     {
-        public RelativeLayout(Context context) : base(context) { }
         public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class FrameLayout : ViewGroup
     {
-        public FrameLayout(Context context) : base(context) { }
         public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
