@@ -1133,6 +1133,7 @@ namespace TelveZa.Activities
             try
             {
                 CustomFolder = uri;
+                isCustomFolderInSDCard = true;
                 var finalPath = FileUtility.GetAbsoluteFolderPathFromSDStorage(uri.LastPathSegment);
                 SelectedStoragePath = finalPath;
 

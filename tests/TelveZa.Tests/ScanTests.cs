@@ -107,6 +107,21 @@ namespace TelveZa.Tests
         }
 
         [Fact]
+        public void CustomFolderOnTheCardDeletesThroughItsDocumentTree()
+        {
+            using var phone = new Phone(card: true);
+            phone.File("sdcard/DCIM/a/p.jpg", "card");
+            phone.File("sdcard/DCIM/b/p.jpg", "card");
+            phone.Start().BuyLicence();
+            Choose(phone, 2, 2).Scan(0, "/storage/1A2B-3C4D/DCIM");
+            phone.Tap("DeleteButton").Press("Yes");
+            Host.WaitFor("DeleteButton");
+            Assert.True(phone.Exists("sdcard/DCIM/a/p.jpg") ^ phone.Exists("sdcard/DCIM/b/p.jpg"));
+            Assert.Contains("SD Card Duplicates deletion summary 4 B deleted successfully", Phone.Events);
+            Assert.Single(ServicesContainer.FileStorageContextService.GetFileContentModels().Result);
+        }
+
+        [Fact]
         public void SdCardOnAndroid10IsRegisteredThroughThePicker()
         {
             using var phone = new Phone(android: 10, card: true);
