@@ -1,7 +1,5 @@
 // Stands in for the Android host (AndroidX.AppCompat): the AppCompat activity with its action bar
 // and fragment manager, and the AppCompat AlertDialog.
-using System;
-using System.Collections.Generic;
 using Android.Content;
 
 namespace AndroidX.AppCompat.App
@@ -21,21 +19,12 @@ namespace AndroidX.AppCompat.App
     {
         protected internal AlertDialog(Context context) : base(context) { }
 
-        public new class Builder : Java.Lang.Object
+        public new class Builder : Android.App.AlertDialog.Builder
         {
-            readonly Context context;
-            string title, message;
-            bool cancelable = true;
-            readonly SortedDictionary<int, (string, EventHandler<DialogClickEventArgs>)> buttons = new();
+            public Builder(Context context) : base(context) { }
 
-            public Builder(Context context) { this.context = context; }
-
-            public Builder SetTitle(string title) { this.title = title; return this; }
-            public Builder SetMessage(string message) { this.message = message; return this; }
-            public Builder SetCancelable(bool cancelable) { this.cancelable = cancelable; return this; }
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { buttons[Positive] = (text, handler); return this; }
-            public AlertDialog Create() => Build(new AlertDialog(context), title, message, cancelable, buttons);
-            public AlertDialog Show() { var d = Create(); d.Show(); return d; }
+            public new AlertDialog Create() => Fill(new AlertDialog(context));
+            public new AlertDialog Show() { var d = Create(); d.Show(); return d; }
         }
     }
 }

@@ -38,17 +38,9 @@ namespace Android.App
         public void SetMessage(string message) => Message = message;
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) => Buttons[Positive] = (text, handler);
 
-        internal static T Build<T>(T d, string title, string message, bool cancelable,
-            SortedDictionary<int, (string, EventHandler<DialogClickEventArgs>)> buttons) where T : AlertDialog
-        {
-            d.Title = title; d.Message = message; d.Cancelable = cancelable;
-            foreach (var b in buttons) d.Buttons[b.Key] = b.Value;
-            return d;
-        }
-
         public class Builder : Java.Lang.Object
         {
-            readonly Context context;
+            internal readonly Context context;
             string title, message;
             bool cancelable = true;
             readonly SortedDictionary<int, (string, EventHandler<DialogClickEventArgs>)> buttons = new();
@@ -60,8 +52,15 @@ namespace Android.App
             public Builder SetCancelable(bool cancelable) { this.cancelable = cancelable; return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { buttons[Positive] = (text, handler); return this; }
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { buttons[Negative] = (text, handler); return this; }
-            public AlertDialog Create() => Build(new AlertDialog(context), title, message, cancelable, buttons);
+            public AlertDialog Create() => Fill(new AlertDialog(context));
             public AlertDialog Show() { var d = Create(); d.Show(); return d; }
+
+            internal T Fill<T>(T d) where T : AlertDialog
+            {
+                d.Title = title; d.Message = message; d.Cancelable = cancelable;
+                foreach (var b in buttons) d.Buttons[b.Key] = b.Value;
+                return d;
+            }
         }
     }
 }
