@@ -67,7 +67,9 @@ namespace TelveZa.Tests
             phone.Tap("bt_back").Scan(0);
             phone.Tap("backButton").Tap("homeOptionsRecyclerView", 6).Tap("bt_generate_log");
             Host.Pick("/storage/emulated/0/Download/log.txt");
-            Assert.Contains("Log file saved successfully.", phone.Screen);
+            var screen = "";
+            Phone.WaitFor(() => (screen = phone.Screen).Contains("toast: "));
+            Assert.Contains("Log file saved successfully.", screen);
             Assert.Contains("Total duplicates found 0", File.ReadAllText(Path.Combine(phone.Folder, "internal/Download/log.txt")));
         }
     }
