@@ -452,6 +452,9 @@ namespace TelveZa
 			// aapt resource value: 0x7F110008
 			public const int delete_files_warning = 2131820552;
 
+			// aapt resource value: 0x7F110619
+			public const int deleteFailureMessage = 2131822105;
+
 			// aapt resource value: 0x7F110009
 			public const int deleteSuccessMessage = 2131820553;
 

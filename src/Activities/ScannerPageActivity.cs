@@ -239,7 +239,7 @@ namespace TelveZa.Activities
 
             await Task.Run(async () =>
             {
-                DupeFilesList.Clear();
+                DupeFilesList = new List<DuplicateItemModel>();
                 var sortCategory = e;
 
                 switch (sortCategory.FieldType)
@@ -1041,6 +1041,7 @@ namespace TelveZa.Activities
         {
             var action_okay_text = Resources.GetText(Resource.String.action_okay) as string;
             AlertDialog.Builder checkPermissionsDialog = new AlertDialog.Builder(this);
+            checkPermissionsDialog.SetTitle(msg_title ?? "");
             checkPermissionsDialog.SetMessage(msg_body ?? "");
             checkPermissionsDialog.SetPositiveButton(action_okay_text, (c, ev) => { GoHomePage(); });
             checkPermissionsDialog.Create();
@@ -1288,12 +1289,15 @@ namespace TelveZa.Activities
         {
             DupesAdapter?.NotifyDataSetChanged();
 
+            // Files that could not be deleted stay in the list, checked.
+            var notDeletedFiles = DupeFilesList.Where(x => x.CheckedState).ToList();
+            DupeFilesTotalSize -= notDeletedFiles.Sum(x => x.Size);
             SendDeletionAnalytics();
 
-            var deleteSuccessMsg = Resources.GetText(Resource.String.deleteSuccessMessage) as string;
+            var deleteSuccessMsg = Resources.GetText(notDeletedFiles.Count == 0 ? Resource.String.deleteSuccessMessage : Resource.String.deleteFailureMessage) as string;
             var SizeText = Resources.GetText(Resource.String.granted) as string;
             Toast.MakeText(this, deleteSuccessMsg ?? "", ToastLength.Long).Show();
-            DupeFilesTotalSize = 0L;
+            DupeFilesTotalSize = notDeletedFiles.Sum(x => x.Size);
             deleteFileSizeTextView.Text = FileUtility.GetFileSizeInFormat(DupeFilesTotalSize) + " " + SizeText;
 
             HideDeletionPhase();
@@ -1331,8 +1335,8 @@ namespace TelveZa.Activities
                         var id = FileUtility.GetFileID(SDCardIdentifier, item.Path);
                         using (var document = DocumentFile.FromSingleUri(this, DocumentsContract.BuildDocumentUriUsingTree(url, id)))
                         {
-                            if (document != null)
-                                document.Delete();
+                            if (document == null || !document.Delete())
+                                throw new IOException("Unable to delete " + item.Path);
                         }
                         RunOnUiThread(() => DupesAdapter.RemoveItem(item));
                         ServicesContainer.FileStorageContextService.RemoveFileContents(item.Path);
@@ -1378,7 +1382,8 @@ namespace TelveZa.Activities
                         {
                             if (InternalFp != null)
                             {
-                                InternalFp.Delete();
+                                if (!InternalFp.Delete())
+                                    throw new IOException("Unable to delete " + item.Path);
                                 RunOnUiThread(() => DupesAdapter.RemoveItem(item));
                                 // delete from database..
                                 ServicesContainer.FileStorageContextService.RemoveFileContents(item.Path);
@@ -1506,7 +1511,7 @@ namespace TelveZa.Activities
             if (CommonPageData.StorageSelected == StorageSelection.InternalPlusSDCard)
             {
                 Java.IO.File[] storagePathsInfo = GetExternalFilesDirs(null);
-                foreach (var item in storagePathsInfo)
+                foreach (var item in storagePathsInfo.Where(x => x != null))
                 {
                     var myStoragePath = FileUtility.GetStoragePath(item.AbsolutePath);
                     try

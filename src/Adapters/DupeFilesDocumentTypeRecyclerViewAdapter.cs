@@ -129,7 +129,8 @@ namespace TelveZa.Adapters
             else if (CommonPageData.SelectedScanType == CommonPageData.ScanType.VideoScan)
             {
                 var mybitmap = await ThumbnailUtils.CreateVideoThumbnailAsync(item.OriginalFilePath, ThumbnailKind.MicroKind);
-                myvholder.MainFileImageView.SetImageBitmap(mybitmap);
+                if (myvholder.AdapterPosition == DupeItems.IndexOf(item))
+                    myvholder.MainFileImageView.SetImageBitmap(mybitmap);
             }
             else if (CommonPageData.SelectedScanType == CommonPageData.ScanType.DocScan)
             {
@@ -163,7 +164,8 @@ namespace TelveZa.Adapters
             else if (CommonPageData.SelectedScanType == CommonPageData.ScanType.VideoScan)
             {
                 var mybitmap = await ThumbnailUtils.CreateVideoThumbnailAsync(item.OriginalFilePath, ThumbnailKind.MicroKind);
-                myvholder.SubFileImageView.SetImageBitmap(mybitmap);
+                if (myvholder.AdapterPosition == DupeItems.IndexOf(item))
+                    myvholder.SubFileImageView.SetImageBitmap(mybitmap);
             }
             else if (CommonPageData.SelectedScanType == CommonPageData.ScanType.DocScan)
             {
@@ -175,7 +177,6 @@ namespace TelveZa.Adapters
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
-            var item = DupeItems[viewType];
             RecyclerView.ViewHolder vh;
             if (viewType == 0)
             {

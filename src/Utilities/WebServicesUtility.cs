@@ -24,10 +24,6 @@ namespace TelveZa.Utilities
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    // Asks the server to send the body only if it changed within the last day,
-                    // using an RFC 1123 date. A 304 reply is not a success code and yields null.
-                    client.DefaultRequestHeaders.Add("If-Modified-Since", DateTime.Now.AddDays(-1).ToUniversalTime().ToString("r"));
-
                     HttpResponseMessage httpResponseMessage = await client.GetAsync(Plugin.Settings.CrossSettings.Current.GetValueOrDefault("VersionInfoUri", RequestUri));
 
                     if (httpResponseMessage.IsSuccessStatusCode)

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -74,8 +75,11 @@ namespace TelveZa.Tests
             _ = Task.Run(async () =>
             {
                 var context = await server.GetContextAsync();
-                var body = Encoding.UTF8.GetBytes("{\"dc-android-latest\": \"344\"}");
-                context.Response.OutputStream.Write(body);
+                // As a file server answers for a version file last changed two days ago.
+                if (DateTime.TryParse(context.Request.Headers["If-Modified-Since"], out var since) && since.ToUniversalTime() > DateTime.UtcNow.AddDays(-2))
+                    context.Response.StatusCode = 304;
+                else
+                    context.Response.OutputStream.Write(Encoding.UTF8.GetBytes("{\"dc-android-latest\": \"344\"}"));
                 context.Response.Close();
             });
             using var phone = new Phone().Start();

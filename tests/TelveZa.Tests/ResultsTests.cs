@@ -111,6 +111,32 @@ namespace TelveZa.Tests
         }
 
         [Fact]
+        public void FilesThatCannotBeDeletedStayListedCheckedAndInTheDatabase()
+        {
+            using var phone = TwoSets();
+            var files = Directory.GetFiles(Path.Combine(phone.Folder, "internal"), "*", SearchOption.AllDirectories);
+            Chattr("+i", files);
+            try
+            {
+                phone.Tap("DeleteButton").Press("Yes");
+                Host.WaitFor("DeleteButton");
+                Assert.Contains("Some checked files could not be deleted.", phone.Screen);
+                Assert.Equal("-x-x", Checks(phone.Screen));
+                Assert.Contains("deleteFileSizeTextView: 20 B checked", phone.Screen);
+                Assert.Equal(4, ServicesContainer.FileStorageContextService.GetFileContentModels().Result.Count);
+            }
+            finally { Chattr("-i", files); }
+        }
+
+        // An immutable file: not even root may delete it.
+        static void Chattr(string flag, string[] files)
+        {
+            var chattr = new System.Diagnostics.ProcessStartInfo("chattr") { ArgumentList = { flag } };
+            foreach (var file in files) chattr.ArgumentList.Add(file);
+            System.Diagnostics.Process.Start(chattr).WaitForExit();
+        }
+
+        [Fact]
         public void FreeDeletionOfOneGigabyteOrMoreAsksForTheUpgrade()
         {
             using var phone = new Phone();
