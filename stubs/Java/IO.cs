@@ -38,6 +38,8 @@ namespace Java.IO
 
         public bool Delete()
         {
+            // Up to Android 10 an app writes to an SD card through the storage provider only.
+            if (Device.AndroidVersion <= 10 && Path.StartsWith(Device.Card + "/", StringComparison.Ordinal)) return false;
             try
             {
                 if (IsFile) System.IO.File.Delete(Real);

@@ -109,7 +109,7 @@ namespace TelveZa.Tests
         [Fact]
         public void CustomFolderOnTheCardDeletesThroughItsDocumentTree()
         {
-            using var phone = new Phone(card: true);
+            using var phone = new Phone(android: 10, card: true);
             phone.File("sdcard/DCIM/a/p.jpg", "card");
             phone.File("sdcard/DCIM/b/p.jpg", "card");
             phone.Start().BuyLicence();
