@@ -1274,7 +1274,7 @@ namespace TelveZa.Activities
                 }
                 else
                 {
-                    if (DeviceInfo.Version.Major <= 10)
+                    if (DeviceInfo.Version.Major <= 10 && SDCardPath != null)
                         await DeleteSDCardFiles(total_count, deleting_text);
                     else
                         await DeleteInternalStorageFiles(total_count, deleting_text);

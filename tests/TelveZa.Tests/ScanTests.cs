@@ -122,6 +122,22 @@ namespace TelveZa.Tests
         }
 
         [Fact]
+        public void InternalPlusCardOnAndroid10DeletesTheInternalFilesAndSaysTheCardsFailed()
+        {
+            using var phone = new Phone(android: 10, card: true);
+            phone.File("internal/a/p.jpg", "inside");
+            phone.File("internal/b/p.jpg", "inside");
+            phone.File("sdcard/a/q.jpg", "card");
+            phone.File("sdcard/b/q.jpg", "card");
+            phone.Start().BuyLicence();
+            Choose(phone, 2, 4).Scan(0);
+            phone.Tap("DeleteButton").Press("Yes");
+            Host.WaitFor("DeleteButton");
+            Assert.True(phone.Exists("internal/a/p.jpg") ^ phone.Exists("internal/b/p.jpg"));
+            Assert.Contains("Some checked files could not be deleted.", phone.Screen);
+        }
+
+        [Fact]
         public void SdCardOnAndroid10IsRegisteredThroughThePicker()
         {
             using var phone = new Phone(android: 10, card: true);
