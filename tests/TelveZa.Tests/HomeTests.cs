@@ -58,7 +58,8 @@ namespace TelveZa.Tests
             string[] links = { Constants.SUPPORT_LINK, Constants.DC_BLOG_LINK, Constants.DC_ANDROID_KB_LINK, Constants.DC_PC_LINK, Constants.PJLINK };
             for (int i = 0; i < links.Length; i++)
                 Assert.Contains("opened: " + links[i], phone.Tap("aboutOptionsRecyclerView", i).Screen);
-            var events = Phone.Events;
+            // A scan cut short by an earlier test may still send its summary first.
+            var events = Phone.Events.SkipWhile(e => e != "About option clicked").ToArray();
             Assert.Equal(new[] { "About option clicked", "New Button clicked" }, events[..2]);
             Assert.Equal(2, events[2..].Count(e => e.EndsWith(" advert clicked")));
             phone.Tap("backButton");
