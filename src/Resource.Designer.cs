@@ -37,10 +37,6 @@ namespace TelveZa
 			// aapt resource value: 0x7F030006
 			public const int upgradeBenefitsList = 2130903046;
 
-			// helper-scanner
-
-			// helper-screens
-
 			static Array()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -136,10 +132,6 @@ namespace TelveZa
 
 			// aapt resource value: 0x7F08018D
 			public const int toggle_on = 2131231117;
-
-			// helper-scanner
-
-			// helper-screens
 
 			static Drawable()
 			{
@@ -309,8 +301,6 @@ namespace TelveZa
 			// aapt resource value: 0x7F0A0509
 			public const int sortFilterApplyButton = 2131363081;
 
-			// helper-scanner
-
 			// aapt resource value: 0x7F0A0600
 			public const int aboutOptionsRecyclerView = 2131363328;
 
@@ -334,8 +324,6 @@ namespace TelveZa
 
 			// aapt resource value: 0x7F0A0607
 			public const int upgradePriceText = 2131363335;
-
-			// helper-screens
 
 			static Id()
 			{
@@ -397,8 +385,6 @@ namespace TelveZa
 			// aapt resource value: 0x7F0D0501
 			public const int sort_filter_dialog = 2131559681;
 
-			// helper-scanner
-
 			// aapt resource value: 0x7F0D0600
 			public const int about_screen_layout = 2131559936;
 
@@ -410,8 +396,6 @@ namespace TelveZa
 
 			// aapt resource value: 0x7F0D0603
 			public const int upgrade_dialog_layout = 2131559939;
-
-			// helper-screens
 
 			static Layout()
 			{
@@ -596,8 +580,6 @@ namespace TelveZa
 			// aapt resource value: 0x7F110507
 			public const int sort_descending = 2131821831;
 
-			// helper-scanner
-
 			// aapt resource value: 0x7F110600
 			public const int about_option_blog = 2131822080;
 
@@ -673,8 +655,6 @@ namespace TelveZa
 			// aapt resource value: 0x7F110618
 			public const int upgrade_dialog_title = 2131822104;
 
-			// helper-screens
-
 			static String()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -689,10 +669,6 @@ namespace TelveZa
 		{
 			// aapt resource value: 0x7F120000
 			public const int AppTheme = 2131886080;
-
-			// helper-scanner
-
-			// helper-screens
 
 			static Style()
 			{
