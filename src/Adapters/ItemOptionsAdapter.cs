@@ -27,7 +27,7 @@ namespace TelveZa.Adapters
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
-            View view = LayoutInflater.From(parent.Context)?.Inflate(2131558555, parent, false);
+            View view = LayoutInflater.From(parent.Context)?.Inflate(Resource.Layout.item_option_row, parent, false);
             ItemOptionAdapterViewHolder itemAdapterViewHolder = new ItemOptionAdapterViewHolder(view, Click);
 
             return itemAdapterViewHolder;

@@ -26,7 +26,7 @@ namespace TelveZa.Adapters
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
-            View view = LayoutInflater.From(parent.Context)?.Inflate(2131558556, parent, false);
+            View view = LayoutInflater.From(parent.Context)?.Inflate(Resource.Layout.select_filter_row, parent, false);
             SelectFilterAdapterViewHolder selectFilterAdapterViewHolder = new SelectFilterAdapterViewHolder(view, Click);
             return selectFilterAdapterViewHolder;
         }
@@ -40,7 +40,7 @@ namespace TelveZa.Adapters
                     return;
                 holder.ContentText.Text = item.Title;
                 holder.ContentText.SetTextColor(item.IsSelected ? Color.White : Color.Black);
-                holder.ContentLayout.SetBackgroundResource(item.IsSelected ? 2131231240 : 2131231239);
+                holder.ContentLayout.SetBackgroundResource(item.IsSelected ? Resource.Drawable.btn_shape_bg : Resource.Drawable.btn_shape_bg_deselect);
             }
         }
 

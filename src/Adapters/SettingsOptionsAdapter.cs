@@ -26,34 +26,34 @@ namespace TelveZa.Adapters
             SettingsOptionsList.Add(new SettingsOptionsModel
             {
                 Id = 1,
-                OptionTitle = context.Resources.GetText(2131820592),
-                MainImage = 2131231109,
-                SettingImage = 2131231117
+                OptionTitle = context.Resources.GetText(Resource.String.dupes_auto_selection),
+                MainImage = Resource.Drawable.ic_auto_select,
+                SettingImage = Resource.Drawable.toggle_on
             });
             SettingsOptionsList.Add(new SettingsOptionsModel
             {
                 Id = 2,
-                OptionTitle = context.Resources.GetText(2131820730),
-                MainImage = 2131230903,
-                SettingImage = 2131231117
+                OptionTitle = context.Resources.GetText(Resource.String.files_deletion_prompt),
+                MainImage = Resource.Drawable.ic_delete_prompt,
+                SettingImage = Resource.Drawable.toggle_on
             });
             SettingsOptionsList.Add(new SettingsOptionsModel
             {
                 Id = 3,
-                MainImage = 2131231112,
-                SettingImage = 2131230890
+                MainImage = Resource.Drawable.ic_settings_option,
+                SettingImage = Resource.Drawable.ic_arrow_forward
             });
             SettingsOptionsList.Add(new SettingsOptionsModel
             {
                 Id = 4,
-                MainImage = 2131231112,
-                SettingImage = 2131230890
+                MainImage = Resource.Drawable.ic_settings_option,
+                SettingImage = Resource.Drawable.ic_arrow_forward
             });
             SettingsOptionsList.Add(new SettingsOptionsModel
             {
                 Id = 5,
-                MainImage = 2131231112,
-                SettingImage = 2131230890
+                MainImage = Resource.Drawable.ic_settings_option,
+                SettingImage = Resource.Drawable.ic_arrow_forward
             });
         }
 
@@ -76,7 +76,7 @@ namespace TelveZa.Adapters
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
-            View view = LayoutInflater.From(parent.Context)?.Inflate(2131558554, parent, false);
+            View view = LayoutInflater.From(parent.Context)?.Inflate(Resource.Layout.settings_option_row, parent, false);
             SettingsOptionsViewHolder itemAdapterViewHolder = new SettingsOptionsViewHolder(view, Click);
 
             return itemAdapterViewHolder;
