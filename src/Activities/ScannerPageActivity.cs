@@ -21,7 +21,6 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using DCAndroid.Data.Models;
 using TelveZa.Adapters;
-using TelveZa.Contracts;
 using TelveZa.CustomControls;
 using TelveZa.DataLayer;
 using TelveZa.Factory;
@@ -114,19 +113,19 @@ namespace TelveZa.Activities
         {
             base.OnStart();
             RegisterEvents();
-            (ServicesContainer.GoogleBillingService as IConnectionQueryProductsListener).BillingServiceConnnected += GoogleBillingService_BillingServiceConnnected;
-            (ServicesContainer.GoogleBillingService as IConnectionQueryProductsListener).SkuDetailsLoaded += GoogleBillingService_SkuDetailsLoaded;
-            (ServicesContainer.GoogleBillingService as IPurchaseAndAcknowledgeListener).TransactionCompleted += GoogleBillingService_TransactionCompleted;
+            ServicesContainer.GoogleBillingService.BillingServiceConnnected += GoogleBillingService_BillingServiceConnnected;
+            ServicesContainer.GoogleBillingService.SkuDetailsLoaded += GoogleBillingService_SkuDetailsLoaded;
+            ServicesContainer.GoogleBillingService.TransactionCompleted += GoogleBillingService_TransactionCompleted;
         }
 
         protected override void OnStop()
         {
             base.OnStop();
             UnRegisterEvents();
-            (ServicesContainer.GoogleBillingService as IConnectionQueryProductsListener).EndBillingService();
-            (ServicesContainer.GoogleBillingService as IConnectionQueryProductsListener).BillingServiceConnnected -= GoogleBillingService_BillingServiceConnnected;
-            (ServicesContainer.GoogleBillingService as IConnectionQueryProductsListener).SkuDetailsLoaded -= GoogleBillingService_SkuDetailsLoaded;
-            (ServicesContainer.GoogleBillingService as IPurchaseAndAcknowledgeListener).TransactionCompleted -= GoogleBillingService_TransactionCompleted;
+            ServicesContainer.GoogleBillingService.EndBillingService();
+            ServicesContainer.GoogleBillingService.BillingServiceConnnected -= GoogleBillingService_BillingServiceConnnected;
+            ServicesContainer.GoogleBillingService.SkuDetailsLoaded -= GoogleBillingService_SkuDetailsLoaded;
+            ServicesContainer.GoogleBillingService.TransactionCompleted -= GoogleBillingService_TransactionCompleted;
         }
 
         protected override void OnDestroy()
@@ -148,7 +147,7 @@ namespace TelveZa.Activities
 
         private void GoogleBillingService_SkuDetailsLoaded(object sender, IList<SkuDetails> skuDetails)
         {
-            (ServicesContainer.GoogleBillingService as IPurchaseAndAcknowledgeListener).PurchaseCurrentProduct(this);
+            ServicesContainer.GoogleBillingService.PurchaseCurrentProduct(this);
         }
 
         private void GoogleBillingService_BillingServiceConnnected(object sender, (BillingClient billingClinet, string skuType) e)
@@ -157,11 +156,11 @@ namespace TelveZa.Activities
             {
                 if (e.skuType == BillingClient.SkuType.Inapp)
                 {
-                    (ServicesContainer.GoogleBillingService as IConnectionQueryProductsListener).LoadOneTimeAddOnProducts();
+                    ServicesContainer.GoogleBillingService.LoadOneTimeAddOnProducts();
                 }
                 else
                 {
-                    (ServicesContainer.GoogleBillingService as IConnectionQueryProductsListener).LoadSubscriptionAddOnProducts();
+                    ServicesContainer.GoogleBillingService.LoadSubscriptionAddOnProducts();
                 }
             }
         }
@@ -174,8 +173,8 @@ namespace TelveZa.Activities
             deleteFileSizeTextView = FindViewById<TextView>(Resource.Id.deleteFileSizeTextView);
             DupesCountTextView = FindViewById<TextView>(Resource.Id.DupesCountTextView);
             backButton = FindViewById<ImageButton>(Resource.Id.backButton);
-            var select_filter_text = Resources.GetText(Resource.String.select_filter) as string;
-            var sort_filter_text = Resources.GetText(Resource.String.sort_filter) as string;
+            var select_filter_text = Resources.GetText(Resource.String.select_filter);
+            var sort_filter_text = Resources.GetText(Resource.String.sort_filter);
             selectFilterButton = FindViewById<FiltersButton>(Resource.Id.selectFilterButton);
             selectFilterButton.SetText(select_filter_text);
             sortFilterButton = FindViewById<FiltersButton>(Resource.Id.sortFilterButton);
@@ -222,7 +221,7 @@ namespace TelveZa.Activities
 
             if (!CommonPageData.IsAnyLicensePurchased)
             {
-                var no_purchase_msg = Resources.GetText(Resource.String.no_purchase_message) as string;
+                var no_purchase_msg = Resources.GetText(Resource.String.no_purchase_message);
                 ShowUpgradeRequiredMsg(no_purchase_msg);
                 return;
             }
@@ -484,7 +483,7 @@ namespace TelveZa.Activities
         {
             if (!CommonPageData.IsAnyLicensePurchased)
             {
-                var no_purchase_msg = Resources.GetText(Resource.String.no_purchase_message) as string;
+                var no_purchase_msg = Resources.GetText(Resource.String.no_purchase_message);
                 ShowUpgradeRequiredMsg(no_purchase_msg);
                 return;
             }
@@ -524,7 +523,7 @@ namespace TelveZa.Activities
             }
             DupesAdapter.NotifyDataSetChanged();
 
-            var SizeText = Resources.GetText(Resource.String.granted) as string;
+            var SizeText = Resources.GetText(Resource.String.granted);
             deleteFileSizeTextView.Text = FileUtility.GetFileSizeInFormat(DupeFilesTotalSize) + " " + SizeText;
         }
 
@@ -545,7 +544,7 @@ namespace TelveZa.Activities
             DupeFilesTotalSize = 0L;
             DupesAdapter.NotifyDataSetChanged();
 
-            var SizeText = Resources.GetText(Resource.String.granted) as string;
+            var SizeText = Resources.GetText(Resource.String.granted);
             deleteFileSizeTextView.Text = FileUtility.GetFileSizeInFormat(DupeFilesTotalSize) + " " + SizeText;
         }
 
@@ -566,7 +565,7 @@ namespace TelveZa.Activities
             }
             DupesAdapter.NotifyDataSetChanged();
 
-            var SizeText = Resources.GetText(Resource.String.granted) as string;
+            var SizeText = Resources.GetText(Resource.String.granted);
             deleteFileSizeTextView.Text = FileUtility.GetFileSizeInFormat(DupeFilesTotalSize) + " " + SizeText;
         }
 
@@ -613,9 +612,9 @@ namespace TelveZa.Activities
 
         private void ShowAllFilesAccessNeededDialog()
         {
-            var title = Resources.GetText(Resource.String.all_files_access_needed) as string;
-            var msg = Resources.GetText(Resource.String.all_files_access_needed_msg) as string;
-            var action_okay_text = Resources.GetText(Resource.String.action_okay) as string;
+            var title = Resources.GetText(Resource.String.all_files_access_needed);
+            var msg = Resources.GetText(Resource.String.all_files_access_needed_msg);
+            var action_okay_text = Resources.GetText(Resource.String.action_okay);
 
             AlertDialog.Builder checkPermissionsDialog = new AlertDialog.Builder(this);
             checkPermissionsDialog.SetTitle(title ?? "");
@@ -665,7 +664,7 @@ namespace TelveZa.Activities
 
             RunOnUiThread(() =>
             {
-                var analyzingtext = Resources.GetText(Resource.String.analyzing) as string;
+                var analyzingtext = Resources.GetText(Resource.String.analyzing);
                 analyzingIndicator.Visibility = ViewStates.Visible;
                 analyzingText.Visibility = ViewStates.Visible;
                 analyzingText.Text = analyzingtext;
@@ -721,8 +720,8 @@ namespace TelveZa.Activities
             await LogDeviceStorageInfo();
 
             // Read out dialog yes/no button string
-            YesText = Resources.GetText(Resource.String.action_yes) as string;
-            NoText = Resources.GetText(Resource.String.action_no) as string;
+            YesText = Resources.GetText(Resource.String.action_yes);
+            NoText = Resources.GetText(Resource.String.action_no);
 
 
             //Storage Paths
@@ -1039,7 +1038,7 @@ namespace TelveZa.Activities
 
         private void ShowSimpleDialog(string msg_title, string msg_body)
         {
-            var action_okay_text = Resources.GetText(Resource.String.action_okay) as string;
+            var action_okay_text = Resources.GetText(Resource.String.action_okay);
             AlertDialog.Builder checkPermissionsDialog = new AlertDialog.Builder(this);
             checkPermissionsDialog.SetTitle(msg_title ?? "");
             checkPermissionsDialog.SetMessage(msg_body ?? "");
@@ -1166,9 +1165,9 @@ namespace TelveZa.Activities
             else
             {
                 FileUtility.LogSDCardFailure(SDCardIdentifier, dir);
-                var SDCardReselectTitle = Resources.GetText(Resource.String.sdcard_reselect_title) as string;
-                var SDCardReselectText = Resources.GetText(Resource.String.sdcard_reselect_text) as string;
-                var action_okay_text = Resources.GetText(Resource.String.action_okay) as string;
+                var SDCardReselectTitle = Resources.GetText(Resource.String.sdcard_reselect_title);
+                var SDCardReselectText = Resources.GetText(Resource.String.sdcard_reselect_text);
+                var action_okay_text = Resources.GetText(Resource.String.action_okay);
                 AlertDialog.Builder SDCardGrantCompleteConfirmDialog = new AlertDialog.Builder(this);
                 SDCardGrantCompleteConfirmDialog.SetTitle(SDCardReselectTitle ?? "");
                 SDCardGrantCompleteConfirmDialog.SetMessage(SDCardReselectText ?? "");
@@ -1210,8 +1209,8 @@ namespace TelveZa.Activities
                 int total_count = DupeFilesList.Where(x => x.CheckedState == true).Count();
                 if (CommonPageData.FilesDeletionPromptPreference == FilesDeletionPrompt.Default && total_count > 0)
                 {
-                    var txtTitle = Resources.GetText(Resource.String.warning) as string;
-                    var txtMsg = Resources.GetText(Resource.String.delete_files_warning) as string;
+                    var txtTitle = Resources.GetText(Resource.String.warning);
+                    var txtMsg = Resources.GetText(Resource.String.delete_files_warning);
 
                     AlertDialog.Builder alert = new AlertDialog.Builder(this);
                     alert.SetTitle(txtTitle ?? "");
@@ -1247,7 +1246,7 @@ namespace TelveZa.Activities
         {
             if (!CommonPageData.IsAnyLicensePurchased && DupeFilesTotalSize >= 1073741824L)
             {
-                var file_deletion_limit_exceeded = Resources.GetText(Resource.String.file_deletion_limit_exceeded) as string;
+                var file_deletion_limit_exceeded = Resources.GetText(Resource.String.file_deletion_limit_exceeded);
                 ShowUpgradeRequiredMsg(file_deletion_limit_exceeded);
                 return;
             }
@@ -1255,7 +1254,7 @@ namespace TelveZa.Activities
             {
                 ShowDeletionPhase();
 
-                var deleting_text = Resources.GetText(Resource.String.deleting) as string;
+                var deleting_text = Resources.GetText(Resource.String.deleting);
 
                 if (CommonPageData.StorageSelected == StorageSelection.Default || CommonPageData.StorageSelected == StorageSelection.ParallelStorage)
                 {
@@ -1294,8 +1293,8 @@ namespace TelveZa.Activities
             DupeFilesTotalSize -= notDeletedFiles.Sum(x => x.Size);
             SendDeletionAnalytics();
 
-            var deleteSuccessMsg = Resources.GetText(notDeletedFiles.Count == 0 ? Resource.String.deleteSuccessMessage : Resource.String.deleteFailureMessage) as string;
-            var SizeText = Resources.GetText(Resource.String.granted) as string;
+            var deleteSuccessMsg = Resources.GetText(notDeletedFiles.Count == 0 ? Resource.String.deleteSuccessMessage : Resource.String.deleteFailureMessage);
+            var SizeText = Resources.GetText(Resource.String.granted);
             Toast.MakeText(this, deleteSuccessMsg ?? "", ToastLength.Long).Show();
             DupeFilesTotalSize = notDeletedFiles.Sum(x => x.Size);
             deleteFileSizeTextView.Text = FileUtility.GetFileSizeInFormat(DupeFilesTotalSize) + " " + SizeText;
@@ -1442,8 +1441,8 @@ namespace TelveZa.Activities
 
         void ShowRateDialog()
         {
-            var L_title_share = Resources.GetText(Resource.String.share_title_be_part_of_dc) as string;
-            var L_msg_share = Resources.GetText(Resource.String.share_message) as string;
+            var L_title_share = Resources.GetText(Resource.String.share_title_be_part_of_dc);
+            var L_msg_share = Resources.GetText(Resource.String.share_message);
 
             AlertDialog.Builder alert = new AlertDialog.Builder(this);
             alert.SetTitle(L_title_share ?? "");
@@ -1465,8 +1464,8 @@ namespace TelveZa.Activities
 
         void GetRatingFromStoreDialog()
         {
-            var L_title_appraisal = Resources.GetText(Resource.String.doYouLikeApp) as string;
-            var L_rate_DY_Cleaner = Resources.GetText(Resource.String.rateApp) as string;
+            var L_title_appraisal = Resources.GetText(Resource.String.doYouLikeApp);
+            var L_rate_DY_Cleaner = Resources.GetText(Resource.String.rateApp);
             AlertDialog.Builder alert = new AlertDialog.Builder(this);
             alert.SetTitle(L_title_appraisal ?? "");
             alert.SetCancelable(false);
@@ -1550,7 +1549,7 @@ namespace TelveZa.Activities
             {
                 RunOnUiThread(() =>
                 {
-                    var compareTextFormat = Resources.GetText(Resource.String.hashing_and_comparing) as string;
+                    var compareTextFormat = Resources.GetText(Resource.String.hashing_and_comparing);
                     analyzingText.Text = compareTextFormat;
                     percentageProgressIndicator.SetProgress(0);
                 });
@@ -1622,9 +1621,9 @@ namespace TelveZa.Activities
                 else
                     DupeFilesTotalSize = DupeFilesList.Where(x => !x.IsMainFile).Select(x => x.Size).Sum();
 
-                var results_found_text = Resources.GetText(Resource.String.results_found) as string;
-                var duplicates_text = Resources.GetText(Resource.String.duplicates) as string;
-                var SizeText = Resources.GetText(Resource.String.granted) as string;
+                var results_found_text = Resources.GetText(Resource.String.results_found);
+                var duplicates_text = Resources.GetText(Resource.String.duplicates);
+                var SizeText = Resources.GetText(Resource.String.granted);
                 DupesCountTextView.Text = $"{results_found_text} {duplicates_count} {duplicates_text}";
                 deleteFileSizeTextView.Text = FileUtility.GetFileSizeInFormat(DupeFilesTotalSize) + " " + SizeText;
                 await Task.Delay(500);
@@ -1698,7 +1697,7 @@ namespace TelveZa.Activities
 
                 DupesAdapter.NotifyItemChanged(e.Position);
 
-                var SizeText = Resources.GetText(Resource.String.granted) as string;
+                var SizeText = Resources.GetText(Resource.String.granted);
                 deleteFileSizeTextView.Text = FileUtility.GetFileSizeInFormat(DupeFilesTotalSize) + " " + SizeText;
             }
         }
@@ -1706,16 +1705,15 @@ namespace TelveZa.Activities
 
         void ShowUpgradeRequiredMsg(string msg_body)
         {
-            var msg_title = Resources.GetText(Resource.String.no_purchase_title) as string;
-            var action_okay_text = Resources.GetText(Resource.String.action_okay) as string;
+            var msg_title = Resources.GetText(Resource.String.no_purchase_title);
+            var action_okay_text = Resources.GetText(Resource.String.action_okay);
 
             AlertDialog.Builder checkPermissionsDialog = new AlertDialog.Builder(this);
             checkPermissionsDialog.SetTitle(msg_title ?? "");
             checkPermissionsDialog.SetMessage(msg_body ?? "");
             checkPermissionsDialog.SetPositiveButton(action_okay_text, (c, ev) =>
             {
-                (ServicesContainer.GoogleBillingService as IConnectionQueryProductsListener)
-                    .StartBillingService(this, new List<string> { "dc_prime_one_time_purchase" }, BillingClient.SkuType.Inapp);
+                ServicesContainer.GoogleBillingService.StartBillingService(this, new List<string> { "dc_prime_one_time_purchase" }, BillingClient.SkuType.Inapp);
             });
             checkPermissionsDialog.Create();
             checkPermissionsDialog.Show();
@@ -1723,7 +1721,7 @@ namespace TelveZa.Activities
 
         void ShowPurchaseSuccessDialog()
         {
-            var action_okay_text = Resources.GetText(Resource.String.action_okay) as string;
+            var action_okay_text = Resources.GetText(Resource.String.action_okay);
             AlertDialog.Builder checkPermissionsDialog = new AlertDialog.Builder(this);
             checkPermissionsDialog.SetTitle(Resources.GetText(Resource.String.transaction_complete) ?? "");
             checkPermissionsDialog.SetMessage(Resources.GetText(Resource.String.transaction_complete_msg) ?? "");

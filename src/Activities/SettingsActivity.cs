@@ -259,7 +259,7 @@ namespace TelveZa.Activities
             SettingsOptionsModel? optionSettings = settingsOptionsAdapter?.GetItem(0);
             if (optionSettings != null)
             {
-                optionSettings.SettingImage = (int)CommonPageData.DuplicatesAutoSelectionPreference == (int)CommonPageData.DuplicatesAutoSelection.NotSelected ? Resource.Drawable.toggle_off : Resource.Drawable.toggle_on;
+                optionSettings.SettingImage = CommonPageData.DuplicatesAutoSelectionPreference == CommonPageData.DuplicatesAutoSelection.NotSelected ? Resource.Drawable.toggle_off : Resource.Drawable.toggle_on;
             }
         }
 
@@ -271,7 +271,7 @@ namespace TelveZa.Activities
             SettingsOptionsModel? optionSettings = settingsOptionsAdapter?.GetItem(1);
             if (optionSettings != null)
             {
-                optionSettings.SettingImage = (int)CommonPageData.FilesDeletionPromptPreference == (int)CommonPageData.FilesDeletionPrompt.NoPrompt ? Resource.Drawable.toggle_off : Resource.Drawable.toggle_on;
+                optionSettings.SettingImage = CommonPageData.FilesDeletionPromptPreference == CommonPageData.FilesDeletionPrompt.NoPrompt ? Resource.Drawable.toggle_off : Resource.Drawable.toggle_on;
             }
         }
 
