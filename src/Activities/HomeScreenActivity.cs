@@ -127,11 +127,11 @@ namespace TelveZa.Activities
             ServicesContainer.GoogleBillingService.PurchaseCurrentProduct(this);
         }
 
-        private void GoogleBillingService_BillingServiceConnnected(object sender, (BillingClient, string) e)
+        private void GoogleBillingService_BillingServiceConnnected(object sender, (BillingClient sender, string skuType) e)
         {
-            if (e.Item1.IsReady)
+            if (e.sender.IsReady)
             {
-                if (e.Item2 == BillingClient.SkuType.Inapp)
+                if (e.skuType == BillingClient.SkuType.Inapp)
                 {
                     ServicesContainer.GoogleBillingService.LoadOneTimeAddOnProducts();
                 }

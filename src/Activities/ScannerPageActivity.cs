@@ -1039,12 +1039,12 @@ namespace TelveZa.Activities
         private void ShowSimpleDialog(string msg_title, string msg_body)
         {
             var action_okay_text = Resources.GetText(Resource.String.action_okay);
-            AlertDialog.Builder checkPermissionsDialog = new AlertDialog.Builder(this);
-            checkPermissionsDialog.SetTitle(msg_title ?? "");
-            checkPermissionsDialog.SetMessage(msg_body ?? "");
-            checkPermissionsDialog.SetPositiveButton(action_okay_text, (c, ev) => { GoHomePage(); });
-            checkPermissionsDialog.Create();
-            checkPermissionsDialog.Show();
+            AlertDialog.Builder alert = new AlertDialog.Builder(this);
+            alert.SetTitle(msg_title ?? "");
+            alert.SetMessage(msg_body ?? "");
+            alert.SetPositiveButton(action_okay_text, (c, ev) => { GoHomePage(); });
+            alert.Create();
+            alert.Show();
         }
 
         async private Task ProcessCustomFolderSelection(Android.Net.Uri uri)
@@ -1156,7 +1156,7 @@ namespace TelveZa.Activities
             if (FileUtility.IsSDCardRootSelected(dir.Uri.LastPathSegment, dir.Name) && dir.Uri.LastPathSegment.Contains(SDCardIdentifier))
             {
                 Log.Information("SDCard root selected");
-                RegisterSDCardPathAsync(uri);
+                RegisterSDCardPath(uri);
                 RunOnUiThread(async () =>
                 {
                     await ScanFiles();
@@ -1181,7 +1181,7 @@ namespace TelveZa.Activities
         }
 
 
-        void RegisterSDCardPathAsync(Android.Net.Uri uri)
+        void RegisterSDCardPath(Android.Net.Uri uri)
         {
             try
             {
@@ -1668,12 +1668,12 @@ namespace TelveZa.Activities
                 string msg = ex.Message;
                 Log.Information($"File launch for view failed - {msg}\n");
 
-                AlertDialog.Builder checkPermissionsDialog = new AlertDialog.Builder(this);
-                checkPermissionsDialog.SetTitle("File Launch Failed!");
-                checkPermissionsDialog.SetMessage($"Make sure you have an app installed that can open '.{extension}' file type");
-                checkPermissionsDialog.SetPositiveButton("OK", (c, ev) => { });
-                checkPermissionsDialog.Create();
-                checkPermissionsDialog.Show();
+                AlertDialog.Builder alert = new AlertDialog.Builder(this);
+                alert.SetTitle("File Launch Failed!");
+                alert.SetMessage($"Make sure you have an app installed that can open '.{extension}' file type");
+                alert.SetPositiveButton("OK", (c, ev) => { });
+                alert.Create();
+                alert.Show();
             }
 
             await Task.Delay(1);
@@ -1708,31 +1708,31 @@ namespace TelveZa.Activities
             var msg_title = Resources.GetText(Resource.String.no_purchase_title);
             var action_okay_text = Resources.GetText(Resource.String.action_okay);
 
-            AlertDialog.Builder checkPermissionsDialog = new AlertDialog.Builder(this);
-            checkPermissionsDialog.SetTitle(msg_title ?? "");
-            checkPermissionsDialog.SetMessage(msg_body ?? "");
-            checkPermissionsDialog.SetPositiveButton(action_okay_text, (c, ev) =>
+            AlertDialog.Builder alert = new AlertDialog.Builder(this);
+            alert.SetTitle(msg_title ?? "");
+            alert.SetMessage(msg_body ?? "");
+            alert.SetPositiveButton(action_okay_text, (c, ev) =>
             {
                 ServicesContainer.GoogleBillingService.StartBillingService(this, new List<string> { "dc_prime_one_time_purchase" }, BillingClient.SkuType.Inapp);
             });
-            checkPermissionsDialog.Create();
-            checkPermissionsDialog.Show();
+            alert.Create();
+            alert.Show();
         }
 
         void ShowPurchaseSuccessDialog()
         {
             var action_okay_text = Resources.GetText(Resource.String.action_okay);
-            AlertDialog.Builder checkPermissionsDialog = new AlertDialog.Builder(this);
-            checkPermissionsDialog.SetTitle(Resources.GetText(Resource.String.transaction_complete) ?? "");
-            checkPermissionsDialog.SetMessage(Resources.GetText(Resource.String.transaction_complete_msg) ?? "");
-            checkPermissionsDialog.SetCancelable(false);
-            checkPermissionsDialog.SetPositiveButton(action_okay_text, (c, ev) =>
+            AlertDialog.Builder alert = new AlertDialog.Builder(this);
+            alert.SetTitle(Resources.GetText(Resource.String.transaction_complete) ?? "");
+            alert.SetMessage(Resources.GetText(Resource.String.transaction_complete_msg) ?? "");
+            alert.SetCancelable(false);
+            alert.SetPositiveButton(action_okay_text, (c, ev) =>
             {
                 var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("https://support.example/kb/article/13/scan-for-duplicates"));
                 StartActivity(intent);
             });
-            checkPermissionsDialog.Create();
-            checkPermissionsDialog.Show();
+            alert.Create();
+            alert.Show();
         }
 
         public void OnClick(View v)

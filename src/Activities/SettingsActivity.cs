@@ -550,9 +550,9 @@ namespace TelveZa.Activities
             alert.SetCancelable(false);
             alert.SetPositiveButton(okText, (c, ev) =>
             {
-                Intent yesnoIntent = new Intent(Intent.ActionView);
-                yesnoIntent.SetData(Android.Net.Uri.Parse("https://support.example/kb/article/13/scan-for-duplicates"));
-                StartActivity(yesnoIntent);
+                Intent intent = new Intent(Intent.ActionView);
+                intent.SetData(Android.Net.Uri.Parse("https://support.example/kb/article/13/scan-for-duplicates"));
+                StartActivity(intent);
             });
             alert.Create();
             alert.Show();
@@ -602,7 +602,7 @@ namespace TelveZa.Activities
                 var intent = new Intent(Intent.ActionCreateDocument)
                     .AddCategory(Intent.CategoryOpenable)
                     .SetType("text/plain")
-                    .PutExtra(Intent.ExtraTitle, $"{"FenrilinDCLog"}_{DateTime.Now:dd-MM-yyyy}.txt");
+                    .PutExtra(Intent.ExtraTitle, $"{Constants.LOG_FILE_NAME}_{DateTime.Now:dd-MM-yyyy}.txt");
 
                 StartActivityForResult(intent, SAVE_LOG_REQUEST_CODE);
             }

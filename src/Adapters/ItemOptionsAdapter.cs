@@ -65,8 +65,8 @@ namespace TelveZa.Adapters
         //EVENTS
         private void Click(SettingsAdapterClickEventArgs args)
         {
-            var vh = ItemOptionList[args.Position];
-            ItemClick?.Invoke(vh);
+            var item = ItemOptionList[args.Position];
+            ItemClick?.Invoke(item);
         }
     }
 }

@@ -48,8 +48,8 @@ namespace TelveZa.Adapters
         private void Click(SelectFilterAdapterClickEventArgs args)
         {
             ItemOptionList.ForEach(i => i.IsSelected = false);
-            var vh = ItemOptionList[args.Position];
-            vh.IsSelected = !vh.IsSelected;
+            var item = ItemOptionList[args.Position];
+            item.IsSelected = !item.IsSelected;
             NotifyDataSetChanged();
         }
 

@@ -122,8 +122,7 @@ namespace TelveZa.DataLayer
 
         public static string GetFilesText()
         {
-            var text = Android.App.Application.Context.Resources.GetText(Resource.String.numberfiles).ToString();
-            return text;
+            return Android.App.Application.Context.Resources.GetText(Resource.String.numberfiles);
         }
 
         private static ISettings AppSettings => Plugin.Settings.CrossSettings.Current;
