@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using Java.IO;
+using K4os.Hash.xxHash;
 
 namespace TelveZa.ScanUtilities
 {
@@ -24,8 +25,8 @@ namespace TelveZa.ScanUtilities
                     fs.Seek(i, System.IO.SeekOrigin.Begin);
                     await fs.ReadAsync(lastBytes, 0, 2048);
                 }
-                uint c = KHash.CalculateHash(firstBytes, firstBytes.Length);
-                uint e = KHash.CalculateHash(lastBytes, lastBytes.Length);
+                uint c = XXH32.DigestOf(firstBytes, 0, firstBytes.Length);
+                uint e = XXH32.DigestOf(lastBytes, 0, lastBytes.Length);
 
                 return 2u * c + filesize + e;
             }

@@ -34,15 +34,6 @@ namespace TelveZa.Tests
         public void Dispose() => Directory.Delete(dir, true);
 
         [Fact]
-        public void KHash_CountsEveryByteUpToLengthOnly()
-        {
-            byte[] a = { 1, 2, 3, 4 }, b = { 1, 2, 3, 9 };
-            Assert.Equal(KHash.CalculateHash(a, 4), KHash.CalculateHash((byte[])a.Clone(), 4));
-            Assert.NotEqual(KHash.CalculateHash(a, 4), KHash.CalculateHash(b, 4));
-            Assert.Equal(KHash.CalculateHash(a, 3), KHash.CalculateHash(b, 3));
-        }
-
-        [Fact]
         public async Task Xhash_SameContentSame_FirstOrLastBytesDiffer()
         {
             var data = Enumerable.Range(0, 10000).Select(i => (byte)(i * 7)).ToArray();
