@@ -1290,13 +1290,14 @@ namespace TelveZa.Activities
 
             // Files that could not be deleted stay in the list, checked.
             var notDeletedFiles = DupeFilesList.Where(x => x.CheckedState).ToList();
-            DupeFilesTotalSize -= notDeletedFiles.Sum(x => x.Size);
+            var notDeletedSize = notDeletedFiles.Sum(x => x.Size);
+            DupeFilesTotalSize -= notDeletedSize;
             SendDeletionAnalytics();
 
             var deleteSuccessMsg = Resources.GetText(notDeletedFiles.Count == 0 ? Resource.String.deleteSuccessMessage : Resource.String.deleteFailureMessage);
             var SizeText = Resources.GetText(Resource.String.granted);
             Toast.MakeText(this, deleteSuccessMsg ?? "", ToastLength.Long).Show();
-            DupeFilesTotalSize = notDeletedFiles.Sum(x => x.Size);
+            DupeFilesTotalSize = notDeletedSize;
             deleteFileSizeTextView.Text = FileUtility.GetFileSizeInFormat(DupeFilesTotalSize) + " " + SizeText;
 
             HideDeletionPhase();
